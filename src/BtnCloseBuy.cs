@@ -1,0 +1,21 @@
+using UI;
+using UnityEngine;
+
+/// <summary>
+/// This class has no behaviour.
+/// </summary>
+public class BtnCloseBuy : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}

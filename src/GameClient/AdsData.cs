@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GameClient
+{
+    /// <summary>
+    /// Declares no members, so it carries no state or behaviour.
+    /// </summary>
+    public class AdsData
+    {
+    }
+}

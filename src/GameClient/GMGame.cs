@@ -1,0 +1,16 @@
+using GameClient;
+using Data;
+
+using GameClient.Region;
+
+using Binding;
+using Frankfort.Threading;
+namespace GameClient
+{
+    /// <summary>
+    /// 制作游戏GM
+    /// </summary>
+    public class GMGame
+    {
+    }
+}

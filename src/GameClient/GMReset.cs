@@ -1,0 +1,16 @@
+using GameClient;
+
+using Data;
+using Region;
+using UI;
+
+
+namespace GameClient
+{
+    /// <summary>
+    /// Declares no members, so it carries no state or behaviour.
+    /// </summary>
+    public class GMReset
+    {
+    }
+}

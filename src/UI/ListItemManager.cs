@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace UI
+{
+	public class ListItemManager : MonoBehaviour
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using TorleLia.Data.Json;
+
+namespace Update
+{
+	public class NotificationManager : MonoBehaviour {
+	}
+}

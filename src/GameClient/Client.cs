@@ -8,16 +8,10 @@ using Frankfort.Threading;
 
 using GameClient;
 
-using ProtoBuf;
 
 using Config;
 using Update;
 using UI;
-using Data;
-using Region;
-using Net;
-using Event;
-using Binding;
 
 
 namespace GameClient

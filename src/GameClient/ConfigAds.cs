@@ -28,7 +28,7 @@ namespace GameClient
 			Client.ModGame.IsDiaplayRate = json["displayrateme"].AsBool();
 			
 			Client.ModGame.IsDiaplayRate = json["displayrateme"].AsBool ();
-			Client.ModPlugin.XiaoXiUpdateUrl = json["xiaoxiupdateurl"].AsString();
+			Client.ModPlugin.CyveZoUpdateUrl = json["xiaoxiupdateurl"].AsString();
 		}
 		
 		public void UpdateOnlineConfig(string jsonConfig)

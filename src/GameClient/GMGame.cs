@@ -1,9 +1,6 @@
 using GameClient;
-using Data;
 
-using GameClient.Region;
 
-using Binding;
 using Frankfort.Threading;
 namespace GameClient
 {

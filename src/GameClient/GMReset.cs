@@ -1,7 +1,5 @@
 using GameClient;
 
-using Data;
-using Region;
 using UI;
 
 

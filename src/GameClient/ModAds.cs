@@ -200,7 +200,7 @@ namespace GameClient
 		{
 			// The reward depends on the screen: 1000 coins from the main menu, 1600 from inside a
 			// game.
-			if(Client.ModGame.GameMode == GAMEMODE.UI_SHOW)
+			if(Client.ModGame.GameMode == GAMEMODE.NONE)
 			{
 
 				int count = System.Convert.ToInt32("1000");

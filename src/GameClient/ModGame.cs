@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using SimpleJson;
 using System;
-using com.talbetor;
 using DG.Tweening;
 
 namespace GameClient

@@ -3,8 +3,6 @@ using ICSharpCode.SharpZipLib.GZip;
 using System;
 using SimpleJson;
 using System.Threading;
-using Pritera.Rpc;
-using com.talbetor;
 namespace GameClient
 {
     /// <summary>

@@ -1,16 +1,9 @@
 using System;
-using Client;
-using Client.UtilTool;
-using Mod.EV;
 using Frankfort;
 using Frankfort.Threading;
-using Frankfort.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins;
-using Client.ModPlugin;
 namespace GameClient
 {
     public class ServerManager
@@ -124,7 +117,7 @@ namespace GameClient
         private void connectGateCallBack(SimpleJson.JsonObject result)
         {
             SimpleJson.JsonObject enterGateJson = new SimpleJson.JsonObject();
-            enterGateJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            enterGateJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             client.request(ServerInfoData.ROUTE_GATE_QUERY_ENTRY, enterGateJson, queryEntryCallBack);
         }
 
@@ -164,7 +157,7 @@ namespace GameClient
                 Loom.DispatchToMainThread(() =>
                 {
                     UI.OnlineGame.instance.FailLogin();
-                    AnalyticsManager.Event(AnalyticsEventId.OG_EnterGate_Error);
+                    Client.ModPlugin.AnalyticsManager.Event(AnalyticsEventId.OG_EnterGate_Error);
                 });
             }
         }
@@ -174,7 +167,7 @@ namespace GameClient
         {
          
             SimpleJson.JsonObject enterJson = new SimpleJson.JsonObject();
-            enterJson.Add(ServerInfoData.UID, ModPlayer.localPlayer.Udid);
+            enterJson.Add(ServerInfoData.UID, Client.ModPlayer.localPlayer.Udid);
             client.request(ServerInfoData.ROUTE_CONNECTOR_ENTER, enterJson, connectEnterCallBack);
         }
 
@@ -191,7 +184,7 @@ namespace GameClient
                 Loom.DispatchToMainThread(() =>
                 {
                     UI.OnlineGame.instance.FailLogin();
-                    AnalyticsManager.Event(AnalyticsEventId.OG_EnterConn_Error);
+                    Client.ModPlugin.AnalyticsManager.Event(AnalyticsEventId.OG_EnterConn_Error);
                 });
             }
         }
@@ -204,8 +197,8 @@ namespace GameClient
         public void requestLoginServer()
         {
             SimpleJson.JsonObject loginServerJson = new SimpleJson.JsonObject();
-            loginServerJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
-            loginServerJson[ServerInfoData.NICKNAME] = ModPlayer.localPlayer.NickName;
+            loginServerJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
+            loginServerJson[ServerInfoData.NICKNAME] = Client.ModPlayer.localPlayer.NickName;
             client.request(ServerInfoData.ROUTE_LOGIN_LOGIN, loginServerJson, onLoginServerCallBack);
         }
 
@@ -221,7 +214,7 @@ namespace GameClient
                 Loom.DispatchToMainThread(() =>
                 {
                     UI.OnlineGame.instance.FailLogin();
-                    AnalyticsManager.Event(AnalyticsEventId.OG_Login_Error);
+                    Client.ModPlugin.AnalyticsManager.Event(AnalyticsEventId.OG_Login_Error);
                 });
             }
         }
@@ -229,7 +222,7 @@ namespace GameClient
         public void requestLoginResult()
         {
             SimpleJson.JsonObject fetchRankJson = new SimpleJson.JsonObject();
-            fetchRankJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            fetchRankJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             client.request(ServerInfoData.ROUTE_LOGIN_GETRESULT, fetchRankJson, onLoginResultCallBack);
         }
         
@@ -241,11 +234,11 @@ namespace GameClient
             {
                 Loom.DispatchToMainThread(() =>
                 {
-                    ModPlayer.localPlayer.Rank = Convert.ToInt32(result[ServerInfoData.RANK]);
-                    ModPlayer.localPlayer.Score = Convert.ToInt32(result[ServerInfoData.SCORE]);
-                    ModPlayer.localPlayer.WinCount = Convert.ToInt32(result[ServerInfoData.WIN_COUNT]);
-                    ModPlayer.localPlayer.FailCount = Convert.ToInt32(result[ServerInfoData.FAIL_COUNT]);
-                    ModPlayer.localPlayer.TieCount = Convert.ToInt32(result[ServerInfoData.TIE_COUNT]);
+                    Client.ModPlayer.localPlayer.Rank = Convert.ToInt32(result[ServerInfoData.RANK]);
+                    Client.ModPlayer.localPlayer.Score = Convert.ToInt32(result[ServerInfoData.SCORE]);
+                    Client.ModPlayer.localPlayer.WinCount = Convert.ToInt32(result[ServerInfoData.WIN_COUNT]);
+                    Client.ModPlayer.localPlayer.FailCount = Convert.ToInt32(result[ServerInfoData.FAIL_COUNT]);
+                    Client.ModPlayer.localPlayer.TieCount = Convert.ToInt32(result[ServerInfoData.TIE_COUNT]);
                     UI.OnlineGame.instance.SuccessLogin();
                 });
             }
@@ -255,7 +248,7 @@ namespace GameClient
                 Loom.DispatchToMainThread(() =>
                 {
                     UI.OnlineGame.instance.FailLogin();
-                    AnalyticsManager.Event(AnalyticsEventId.OG_GetUserData_Error); 
+                    Client.ModPlugin.AnalyticsManager.Event(AnalyticsEventId.OG_GetUserData_Error); 
                 });
 
             }
@@ -266,7 +259,7 @@ namespace GameClient
         public void requestLocalRank()
         {
             SimpleJson.JsonObject rankJson = new SimpleJson.JsonObject();
-            rankJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            rankJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             client.request(ServerInfoData.ROUTE_LOGIN_GETRANK, rankJson, onLocalRankCallBack);
         }
 
@@ -277,7 +270,7 @@ namespace GameClient
             {
                 // Rank is written off the main thread here; only the UI refresh is sent to the
                 // main thread.
-                ModPlayer.localPlayer.Rank = Convert.ToInt32(result[ServerInfoData.RANK]);
+                Client.ModPlayer.localPlayer.Rank = Convert.ToInt32(result[ServerInfoData.RANK]);
                 Loom.DispatchToMainThread(() =>
                 {
                     
@@ -290,7 +283,7 @@ namespace GameClient
         public void requestRemoteRank()
         {
             SimpleJson.JsonObject rankJson = new SimpleJson.JsonObject();
-            rankJson[ServerInfoData.UID] = ModPlayer.remotePlayer.Udid;
+            rankJson[ServerInfoData.UID] = Client.ModPlayer.remotePlayer.Udid;
             client.request(ServerInfoData.ROUTE_LOGIN_GETRANK, rankJson, onRemoteRankCallBack);
         }
 
@@ -299,7 +292,7 @@ namespace GameClient
         {
             if (Convert.ToInt32(result[ServerInfoData.CODE]) == ServerInfoData.CODE_SUCCESS)
             {
-                ModPlayer.remotePlayer.Rank = Convert.ToInt32(result[ServerInfoData.RANK]);
+                Client.ModPlayer.remotePlayer.Rank = Convert.ToInt32(result[ServerInfoData.RANK]);
                 Loom.DispatchToMainThread(() =>
                 {
         
@@ -320,7 +313,7 @@ namespace GameClient
             // because the server can push it as soon as the room is joined.
             client.on(ServerInfoData.EVENT_REMOTE_INFO, onGameRemoteInfoCallBack);
             SimpleJson.JsonObject enterRoomJson = new SimpleJson.JsonObject();
-            enterRoomJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            enterRoomJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             client.request(ServerInfoData.ROUTE_GAME_ENTER_ROOM, enterRoomJson, onGameEnterRoomCallBack);
         }
 
@@ -328,7 +321,7 @@ namespace GameClient
         public void requestGameLeaveRoom()
         {
             SimpleJson.JsonObject leaveRoomJson = new SimpleJson.JsonObject();
-            leaveRoomJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            leaveRoomJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             // Leaving a room is skipped when no client exists, for example after stop.
             if(client != null)
             {
@@ -343,7 +336,7 @@ namespace GameClient
             // right after the reply is not lost.
             client.on(ServerInfoData.EVENT_GAME_START, onGameStartCallBack);
             SimpleJson.JsonObject gameReadyJson = new SimpleJson.JsonObject();
-            gameReadyJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            gameReadyJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             client.request(ServerInfoData.ROUTE_GAME_READY, gameReadyJson, onGameReadyCallBack);
         }
         /// //////////////////////////////////////////// 进入房间 end
@@ -352,7 +345,7 @@ namespace GameClient
         public void requestGamePlayWithSelf()
         {
             SimpleJson.JsonObject playWithSelfJson = new SimpleJson.JsonObject();
-            playWithSelfJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            playWithSelfJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             client.request(ServerInfoData.ROUTE_GAME_PLAY_WITH_SELF, playWithSelfJson, onGamePlayWithSelfCallBack);
         }
 
@@ -378,7 +371,7 @@ namespace GameClient
         public void requestGameRunAway()
         {
             SimpleJson.JsonObject runAwayJson = new SimpleJson.JsonObject();
-            runAwayJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            runAwayJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             client.request(ServerInfoData.ROUTE_GAME_RUN_AWAY, runAwayJson, onGameRunAwayCallBack);
         }
 
@@ -386,7 +379,7 @@ namespace GameClient
         public void requestGameDefeat()
         {
             SimpleJson.JsonObject defeatJson = new SimpleJson.JsonObject();
-            defeatJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            defeatJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             client.request(ServerInfoData.ROUTE_GAME_DEFEAT, defeatJson, onGameDefeatCallBack);
         }
 
@@ -394,7 +387,7 @@ namespace GameClient
         public void requestGameDrawn()
         {
             SimpleJson.JsonObject drawnJson = new SimpleJson.JsonObject();
-            drawnJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            drawnJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             client.request(ServerInfoData.ROUTE_GAME_DRAWN, drawnJson, onGameDrawnResultCallBack);
         }
 
@@ -402,7 +395,7 @@ namespace GameClient
         public void requestGameDrawnAgree()
         {
             SimpleJson.JsonObject drawnAgreeJson = new SimpleJson.JsonObject();
-            drawnAgreeJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            drawnAgreeJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             client.request(ServerInfoData.ROUTE_GAME_DRAWN_AGREE, drawnAgreeJson, onGameDrawnAgreeResultCallBack);
         }
 
@@ -410,7 +403,7 @@ namespace GameClient
         public void requestGameDrawnDisagree()
         {
             SimpleJson.JsonObject drawnDisagreeJson = new SimpleJson.JsonObject();
-            drawnDisagreeJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            drawnDisagreeJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             client.request(ServerInfoData.ROUTE_GAME_DRAWN_DISAGREE, drawnDisagreeJson, onGameDrawnDisagreeResultCallBack);
         }
 
@@ -418,7 +411,7 @@ namespace GameClient
         public void requestGameUndo()
         {
             SimpleJson.JsonObject undoJson = new SimpleJson.JsonObject();
-            undoJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            undoJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             client.request(ServerInfoData.ROUTE_GAME_UNDO, undoJson, onGameUndoResultCallBack);
         }
 
@@ -426,7 +419,7 @@ namespace GameClient
         public void requestGameUndoAgree()
         {
             SimpleJson.JsonObject undoAgreeJson = new SimpleJson.JsonObject();
-            undoAgreeJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            undoAgreeJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             client.request(ServerInfoData.ROUTE_GAME_UNDO_AGREE, undoAgreeJson, onGameUndoAgreeResultCallBack);
         }
 
@@ -434,7 +427,7 @@ namespace GameClient
         public void requestGameUndoDisagree()
         {
             SimpleJson.JsonObject undoDisagreeJson = new SimpleJson.JsonObject();
-            undoDisagreeJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            undoDisagreeJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             client.request(ServerInfoData.ROUTE_GAME_UNDO_DISAGREE, undoDisagreeJson, onGameUndoDisagreeResultCallBack);
         }
 
@@ -442,7 +435,7 @@ namespace GameClient
         public void requestGameChat(int index)
         {
             SimpleJson.JsonObject ChatJson = new SimpleJson.JsonObject();
-            ChatJson[ServerInfoData.UID] = ModPlayer.localPlayer.Udid;
+            ChatJson[ServerInfoData.UID] = Client.ModPlayer.localPlayer.Udid;
             // index picks a preset chat line; 11, 12 and 13 are the lines used for undo agreed,
             // undo refused and draw refused.
             ChatJson[ServerInfoData.CHAT_INDEX] = index;
@@ -719,7 +712,7 @@ namespace GameClient
                 // The pushed colour is shifted down by one to match ChessColor before comparing,
                 // so a server value of 2 matches a local ChessColor of 1. Only messages from the
                 // other side are shown, because the local player's own chat echo is dropped here.
-                var isSelf = (ModPlayer.localPlayer.ChessColor == Convert.ToInt32(result[ServerInfoData.CHESS_COLOR].ToString()) - 1);
+                var isSelf = (Client.ModPlayer.localPlayer.ChessColor == Convert.ToInt32(result[ServerInfoData.CHESS_COLOR].ToString()) - 1);
                 if (!isSelf)
                 {
                     Loom.DispatchToMainThread(() =>
@@ -737,7 +730,7 @@ namespace GameClient
             // A draw offer pushed with the local player's own colour is an echo of our own
             // request; it is answered with a disagree, and only the opponent's offer opens the
             // dialog.
-            if (ModPlayer.localPlayer.ChessColor != Convert.ToInt32(result[ServerInfoData.CHESS_COLOR].ToString()) - 1)
+            if (Client.ModPlayer.localPlayer.ChessColor != Convert.ToInt32(result[ServerInfoData.CHESS_COLOR].ToString()) - 1)
             {
                 Loom.DispatchToMainThread(() =>
                 {
@@ -758,7 +751,7 @@ namespace GameClient
                 // In a normal match both sides see the refusal and chat line 13; in play-with-self
                 // only the side that is not the local colour reacts, so the echo is not shown
                 // twice.
-                var isSelf = (ModPlayer.localPlayer.ChessColor == Convert.ToInt32(result[ServerInfoData.CHESS_COLOR].ToString()) - 1);
+                var isSelf = (Client.ModPlayer.localPlayer.ChessColor == Convert.ToInt32(result[ServerInfoData.CHESS_COLOR].ToString()) - 1);
                 Loom.DispatchToMainThread(() =>
                 {
                     UI.OnlineGame.instance.DisAgreeDraw();
@@ -767,7 +760,7 @@ namespace GameClient
             }
             else
             {
-                var isSelf = (ModPlayer.localPlayer.ChessColor == Convert.ToInt32(result[ServerInfoData.CHESS_COLOR].ToString()) - 1);
+                var isSelf = (Client.ModPlayer.localPlayer.ChessColor == Convert.ToInt32(result[ServerInfoData.CHESS_COLOR].ToString()) - 1);
                 if (!isSelf)
                 {
                     Loom.DispatchToMainThread(() =>
@@ -784,18 +777,18 @@ namespace GameClient
         private void onQueueGameOverCallBack(SimpleJson.JsonObject result)
         {
             UI.OnlineGame.instance.IsGameStarted = false;
-            ModPlayer.localPlayer.IsPutChessEnable = false;
+            Client.ModPlayer.localPlayer.IsPutChessEnable = false;
          
             // The server's result code is converted to a per-player outcome before counts and
             // flags are updated; a result that is not win, loss or draw leaves the counts and
             // flags unchanged but still updates scores.
             var statu = (CAPGAMESTATU)Convert.ToInt32(result[ServerInfoData.CHESS_RESULT].ToString());
-            var userStatu = ModGame.ConvertToGameStatu(statu);
+            var userStatu = Client.ModGame.ConvertToGameStatu(statu);
             var resultReason = Convert.ToInt32(result[ServerInfoData.CHESS_REASION].ToString());
             if(userStatu == GAMESTATU.RESULT_WIN)
             {
-                ModPlayer.localPlayer.WinCount += 1;
-                ModPlayer.remotePlayer.FailCount += 1;
+                Client.ModPlayer.localPlayer.WinCount += 1;
+                Client.ModPlayer.remotePlayer.FailCount += 1;
                 UI.OnlineGame.instance.IsWin = true;
                 UI.OnlineGame.instance.IsTie = false;
 
@@ -803,103 +796,103 @@ namespace GameClient
                 // losing side; any other reason clears all six.
                 if (resultReason == ServerInfoData.OVER_REASON_TIMEOUT)
                 {
-                    ModPlayer.localPlayer.TimeOut = false;
-                    ModPlayer.localPlayer.IsRunAway = false;
-                    ModPlayer.localPlayer.IsDefeat = false;
-                    ModPlayer.remotePlayer.TimeOut = true;
-                    ModPlayer.remotePlayer.IsRunAway = false;
-                    ModPlayer.remotePlayer.IsDefeat = false;
+                    Client.ModPlayer.localPlayer.TimeOut = false;
+                    Client.ModPlayer.localPlayer.IsRunAway = false;
+                    Client.ModPlayer.localPlayer.IsDefeat = false;
+                    Client.ModPlayer.remotePlayer.TimeOut = true;
+                    Client.ModPlayer.remotePlayer.IsRunAway = false;
+                    Client.ModPlayer.remotePlayer.IsDefeat = false;
                 }
                 else if(resultReason == ServerInfoData.OVER_REASON_RUNAWAY)
                 {
-                    ModPlayer.localPlayer.TimeOut = false;
-                    ModPlayer.localPlayer.IsRunAway = false;
-                    ModPlayer.localPlayer.IsDefeat = false;
-                    ModPlayer.remotePlayer.TimeOut = false;
-                    ModPlayer.remotePlayer.IsRunAway = true;
-                    ModPlayer.remotePlayer.IsDefeat = false;
+                    Client.ModPlayer.localPlayer.TimeOut = false;
+                    Client.ModPlayer.localPlayer.IsRunAway = false;
+                    Client.ModPlayer.localPlayer.IsDefeat = false;
+                    Client.ModPlayer.remotePlayer.TimeOut = false;
+                    Client.ModPlayer.remotePlayer.IsRunAway = true;
+                    Client.ModPlayer.remotePlayer.IsDefeat = false;
                 }
                 else if (resultReason == ServerInfoData.OVER_REASON_DEFEAT)
                 {
-                    ModPlayer.localPlayer.TimeOut = false;
-                    ModPlayer.localPlayer.IsRunAway = false;
-                    ModPlayer.localPlayer.IsDefeat = false;
-                    ModPlayer.remotePlayer.TimeOut = false;
-                    ModPlayer.remotePlayer.IsRunAway = false;
-                    ModPlayer.remotePlayer.IsDefeat = true;
+                    Client.ModPlayer.localPlayer.TimeOut = false;
+                    Client.ModPlayer.localPlayer.IsRunAway = false;
+                    Client.ModPlayer.localPlayer.IsDefeat = false;
+                    Client.ModPlayer.remotePlayer.TimeOut = false;
+                    Client.ModPlayer.remotePlayer.IsRunAway = false;
+                    Client.ModPlayer.remotePlayer.IsDefeat = true;
                 }
                 else
                 {
-                    ModPlayer.localPlayer.TimeOut = false;
-                    ModPlayer.localPlayer.IsRunAway = false;
-                    ModPlayer.localPlayer.IsDefeat = false;
-                    ModPlayer.remotePlayer.TimeOut = false;
-                    ModPlayer.remotePlayer.IsRunAway = false;
-                    ModPlayer.remotePlayer.IsDefeat = false;
+                    Client.ModPlayer.localPlayer.TimeOut = false;
+                    Client.ModPlayer.localPlayer.IsRunAway = false;
+                    Client.ModPlayer.localPlayer.IsDefeat = false;
+                    Client.ModPlayer.remotePlayer.TimeOut = false;
+                    Client.ModPlayer.remotePlayer.IsRunAway = false;
+                    Client.ModPlayer.remotePlayer.IsDefeat = false;
                 }
             }
             else if (userStatu == GAMESTATU.RESULT_LOSS)
             {
-                ModPlayer.localPlayer.FailCount += 1;
-                ModPlayer.remotePlayer.WinCount += 1;
+                Client.ModPlayer.localPlayer.FailCount += 1;
+                Client.ModPlayer.remotePlayer.WinCount += 1;
                 UI.OnlineGame.instance.IsWin = false;
                 UI.OnlineGame.instance.IsTie = false;
 
                 if (resultReason == ServerInfoData.OVER_REASON_TIMEOUT)
                 {
-                    ModPlayer.localPlayer.TimeOut = true;
-                    ModPlayer.localPlayer.IsRunAway = false;
-                    ModPlayer.localPlayer.IsDefeat = false;
-                    ModPlayer.remotePlayer.TimeOut = false;
-                    ModPlayer.remotePlayer.IsRunAway = false;
-                    ModPlayer.remotePlayer.IsDefeat = false;
+                    Client.ModPlayer.localPlayer.TimeOut = true;
+                    Client.ModPlayer.localPlayer.IsRunAway = false;
+                    Client.ModPlayer.localPlayer.IsDefeat = false;
+                    Client.ModPlayer.remotePlayer.TimeOut = false;
+                    Client.ModPlayer.remotePlayer.IsRunAway = false;
+                    Client.ModPlayer.remotePlayer.IsDefeat = false;
                 }
                 else if (resultReason == ServerInfoData.OVER_REASON_RUNAWAY)
                 {
-                    ModPlayer.localPlayer.TimeOut = false;
-                    ModPlayer.localPlayer.IsRunAway = true;
-                    ModPlayer.localPlayer.IsDefeat = false;
-                    ModPlayer.remotePlayer.TimeOut = false;
-                    ModPlayer.remotePlayer.IsRunAway = false;
-                    ModPlayer.remotePlayer.IsDefeat = false;
+                    Client.ModPlayer.localPlayer.TimeOut = false;
+                    Client.ModPlayer.localPlayer.IsRunAway = true;
+                    Client.ModPlayer.localPlayer.IsDefeat = false;
+                    Client.ModPlayer.remotePlayer.TimeOut = false;
+                    Client.ModPlayer.remotePlayer.IsRunAway = false;
+                    Client.ModPlayer.remotePlayer.IsDefeat = false;
                 }
                 else if (resultReason == ServerInfoData.OVER_REASON_DEFEAT)
                 {
-                    ModPlayer.localPlayer.TimeOut = false;
-                    ModPlayer.localPlayer.IsRunAway = false;
-                    ModPlayer.localPlayer.IsDefeat = true;
-                    ModPlayer.remotePlayer.TimeOut = false;
-                    ModPlayer.remotePlayer.IsRunAway = false;
-                    ModPlayer.remotePlayer.IsDefeat = false;
+                    Client.ModPlayer.localPlayer.TimeOut = false;
+                    Client.ModPlayer.localPlayer.IsRunAway = false;
+                    Client.ModPlayer.localPlayer.IsDefeat = true;
+                    Client.ModPlayer.remotePlayer.TimeOut = false;
+                    Client.ModPlayer.remotePlayer.IsRunAway = false;
+                    Client.ModPlayer.remotePlayer.IsDefeat = false;
                 }
                 else
                 {
-                    ModPlayer.localPlayer.TimeOut = false;
-                    ModPlayer.localPlayer.IsRunAway = false;
-                    ModPlayer.localPlayer.IsDefeat = false;
-                    ModPlayer.remotePlayer.TimeOut = false;
-                    ModPlayer.remotePlayer.IsRunAway = false;
-                    ModPlayer.remotePlayer.IsDefeat = false;
+                    Client.ModPlayer.localPlayer.TimeOut = false;
+                    Client.ModPlayer.localPlayer.IsRunAway = false;
+                    Client.ModPlayer.localPlayer.IsDefeat = false;
+                    Client.ModPlayer.remotePlayer.TimeOut = false;
+                    Client.ModPlayer.remotePlayer.IsRunAway = false;
+                    Client.ModPlayer.remotePlayer.IsDefeat = false;
                 }
             }
             else if (userStatu == GAMESTATU.RESULT_DRAW)
             {
-                ModPlayer.localPlayer.TieCount += 1;
-                ModPlayer.remotePlayer.TieCount += 1;
+                Client.ModPlayer.localPlayer.TieCount += 1;
+                Client.ModPlayer.remotePlayer.TieCount += 1;
 
                 UI.OnlineGame.instance.IsWin = false;
                 UI.OnlineGame.instance.IsTie = true;
-                ModPlayer.localPlayer.TimeOut = false;
-                ModPlayer.localPlayer.IsRunAway = false;
-                ModPlayer.localPlayer.IsDefeat = false;
-                ModPlayer.remotePlayer.TimeOut = false;
-                ModPlayer.remotePlayer.IsRunAway = false;
-                ModPlayer.remotePlayer.IsDefeat = false;
+                Client.ModPlayer.localPlayer.TimeOut = false;
+                Client.ModPlayer.localPlayer.IsRunAway = false;
+                Client.ModPlayer.localPlayer.IsDefeat = false;
+                Client.ModPlayer.remotePlayer.TimeOut = false;
+                Client.ModPlayer.remotePlayer.IsRunAway = false;
+                Client.ModPlayer.remotePlayer.IsDefeat = false;
             }
 
             // The server reports scores by colour, so the local colour decides which of the two
             // values belongs to the local player.
-            if(ModPlayer.localPlayer.ChessColor == ServerInfoData.BLACKCHESS)
+            if(Client.ModPlayer.localPlayer.ChessColor == ServerInfoData.BLACKCHESS)
             {
                 var blackScore = Convert.ToInt32(result[ServerInfoData.BLACK_SCORE].ToString());
                 var redScore = Convert.ToInt32(result[ServerInfoData.RED_SCORE].ToString());
@@ -907,19 +900,19 @@ namespace GameClient
                 // difference between the new and old score; for example an old score of 1200 and a
                 // new black score of 1215 gives 15. The order matters: Score is overwritten only
                 // after the difference is taken.
-                ModPlayer.localPlayer.ResultScore = blackScore - ModPlayer.localPlayer.Score;
-                ModPlayer.remotePlayer.ResultScore = redScore - ModPlayer.remotePlayer.Score;
-                ModPlayer.localPlayer.Score = blackScore;
-                ModPlayer.remotePlayer.Score = redScore;
+                Client.ModPlayer.localPlayer.ResultScore = blackScore - Client.ModPlayer.localPlayer.Score;
+                Client.ModPlayer.remotePlayer.ResultScore = redScore - Client.ModPlayer.remotePlayer.Score;
+                Client.ModPlayer.localPlayer.Score = blackScore;
+                Client.ModPlayer.remotePlayer.Score = redScore;
             }
             else
             {
                 var blackScore = Convert.ToInt32(result[ServerInfoData.BLACK_SCORE].ToString());
                 var redScore = Convert.ToInt32(result[ServerInfoData.RED_SCORE].ToString());
-                ModPlayer.localPlayer.ResultScore = redScore - ModPlayer.localPlayer.Score;
-                ModPlayer.remotePlayer.ResultScore = blackScore - ModPlayer.remotePlayer.Score;
-                ModPlayer.localPlayer.Score = redScore;
-                ModPlayer.remotePlayer.Score = blackScore;
+                Client.ModPlayer.localPlayer.ResultScore = redScore - Client.ModPlayer.localPlayer.Score;
+                Client.ModPlayer.remotePlayer.ResultScore = blackScore - Client.ModPlayer.remotePlayer.Score;
+                Client.ModPlayer.localPlayer.Score = redScore;
+                Client.ModPlayer.remotePlayer.Score = blackScore;
             }
           
             // Ranks are fetched again after the game because the scores changed; the replies
@@ -943,14 +936,14 @@ namespace GameClient
             // The server's turn field is compared with CompatibleChessColor rather than
             // ChessColor, so the two colour encodings must stay in step; the remote turn flag is
             // always the inverse of the local one.
-            ModPlayer.localPlayer.IsSelfTurn = Convert.ToInt32(result[ServerInfoData.WHO_TURN].ToString()) == ModPlayer.localPlayer.CompatibleChessColor;
-            ModPlayer.remotePlayer.IsSelfTurn = !ModPlayer.localPlayer.IsSelfTurn;
-            ModPlayer.localPlayer.SetTime = (ModPlayer.localPlayer.ChessColor == ServerInfoData.REDCHESS) ? Convert.ToInt32(result[ServerInfoData.RED_SET_TIME].ToString()) : Convert.ToInt32(result[ServerInfoData.BLACK_SET_TIME].ToString());
-            ModPlayer.remotePlayer.SetTime = (ModPlayer.remotePlayer.ChessColor == ServerInfoData.REDCHESS) ? Convert.ToInt32(result[ServerInfoData.RED_SET_TIME].ToString()) : Convert.ToInt32(result[ServerInfoData.BLACK_SET_TIME].ToString());
+            Client.ModPlayer.localPlayer.IsSelfTurn = Convert.ToInt32(result[ServerInfoData.WHO_TURN].ToString()) == Client.ModPlayer.localPlayer.CompatibleChessColor;
+            Client.ModPlayer.remotePlayer.IsSelfTurn = !Client.ModPlayer.localPlayer.IsSelfTurn;
+            Client.ModPlayer.localPlayer.SetTime = (Client.ModPlayer.localPlayer.ChessColor == ServerInfoData.REDCHESS) ? Convert.ToInt32(result[ServerInfoData.RED_SET_TIME].ToString()) : Convert.ToInt32(result[ServerInfoData.BLACK_SET_TIME].ToString());
+            Client.ModPlayer.remotePlayer.SetTime = (Client.ModPlayer.remotePlayer.ChessColor == ServerInfoData.REDCHESS) ? Convert.ToInt32(result[ServerInfoData.RED_SET_TIME].ToString()) : Convert.ToInt32(result[ServerInfoData.BLACK_SET_TIME].ToString());
             // Each pushed move resets both players' step timers to 180 rather than to the step
             // time the server sent at game start.
-            ModPlayer.localPlayer.StepTime = 180;
-            ModPlayer.remotePlayer.StepTime = 180;
+            Client.ModPlayer.localPlayer.StepTime = 180;
+            Client.ModPlayer.remotePlayer.StepTime = 180;
             Loom.DispatchToMainThread(() =>
             {
                 UI.OnlineGame.instance.PutChess(
@@ -973,19 +966,19 @@ namespace GameClient
             {
                 // The remote player is reset on the main thread before its fields are filled, so
                 // data from an earlier opponent does not remain.
-                ModPlayer.remotePlayer.initRemotePlayer();
-                ModPlayer.remotePlayer.Udid = ((object)result[ServerInfoData.UID]).ToString();
-                ModPlayer.remotePlayer.NickName = ((object)result[ServerInfoData.NICKNAME]).ToString();
-                ModPlayer.remotePlayer.Rank = Convert.ToInt32(((object)result[ServerInfoData.RANK]).ToString());
-                ModPlayer.remotePlayer.Score = Convert.ToInt32(((object)result[ServerInfoData.SCORE]).ToString());
-                ModPlayer.remotePlayer.WinCount = Convert.ToInt32(((object)result[ServerInfoData.WIN_COUNT]).ToString());
-                ModPlayer.remotePlayer.FailCount = Convert.ToInt32(((object)result[ServerInfoData.FAIL_COUNT]).ToString());
-                ModPlayer.remotePlayer.TieCount = Convert.ToInt32(((object)result[ServerInfoData.TIE_COUNT]).ToString());
+                Client.ModPlayer.remotePlayer.initRemotePlayer();
+                Client.ModPlayer.remotePlayer.Udid = ((object)result[ServerInfoData.UID]).ToString();
+                Client.ModPlayer.remotePlayer.NickName = ((object)result[ServerInfoData.NICKNAME]).ToString();
+                Client.ModPlayer.remotePlayer.Rank = Convert.ToInt32(((object)result[ServerInfoData.RANK]).ToString());
+                Client.ModPlayer.remotePlayer.Score = Convert.ToInt32(((object)result[ServerInfoData.SCORE]).ToString());
+                Client.ModPlayer.remotePlayer.WinCount = Convert.ToInt32(((object)result[ServerInfoData.WIN_COUNT]).ToString());
+                Client.ModPlayer.remotePlayer.FailCount = Convert.ToInt32(((object)result[ServerInfoData.FAIL_COUNT]).ToString());
+                Client.ModPlayer.remotePlayer.TieCount = Convert.ToInt32(((object)result[ServerInfoData.TIE_COUNT]).ToString());
                 // The server sends colours one higher than the client uses, so 1 becomes 0 and 2
                 // becomes 1; the local colour is then the other one, for example remote 1 gives
                 // local 0.
-                ModPlayer.remotePlayer.ChessColor = Convert.ToInt32(((object)result[ServerInfoData.CHESS_COLOR]).ToString()) - 1;
-                ModPlayer.localPlayer.ChessColor = 1 - ModPlayer.remotePlayer.ChessColor;
+                Client.ModPlayer.remotePlayer.ChessColor = Convert.ToInt32(((object)result[ServerInfoData.CHESS_COLOR]).ToString()) - 1;
+                Client.ModPlayer.localPlayer.ChessColor = 1 - Client.ModPlayer.remotePlayer.ChessColor;
                 UI.OnlineGame.instance.SuccessGetRemotePlayerInfo();
              });
         }
@@ -1000,15 +993,15 @@ namespace GameClient
             Loom.DispatchToMainThread(() =>
             {
                 // Red always moves first, so at game start the turn goes to whoever holds red.
-                ModPlayer.localPlayer.IsSelfTurn = ModPlayer.localPlayer.ChessColor == ServerInfoData.REDCHESS;
-                ModPlayer.remotePlayer.IsSelfTurn = !ModPlayer.localPlayer.IsSelfTurn;
+                Client.ModPlayer.localPlayer.IsSelfTurn = Client.ModPlayer.localPlayer.ChessColor == ServerInfoData.REDCHESS;
+                Client.ModPlayer.remotePlayer.IsSelfTurn = !Client.ModPlayer.localPlayer.IsSelfTurn;
                 //计算本方和对方读秒时间，还有已经用了几秒钟（）
-                ModPlayer.localPlayer.SetTime = Convert.ToInt32(result[ServerInfoData.SET_TIME].ToString()); ;
-                ModPlayer.localPlayer.StepTime = Convert.ToInt32(result[ServerInfoData.STEP_TIME].ToString());
-                ModPlayer.localPlayer.CountDown = Convert.ToInt32(result[ServerInfoData.COUNT_DOWN].ToString());
-                ModPlayer.remotePlayer.SetTime = Convert.ToInt32(result[ServerInfoData.SET_TIME].ToString());
-                ModPlayer.remotePlayer.StepTime = Convert.ToInt32(result[ServerInfoData.STEP_TIME].ToString());
-                ModPlayer.remotePlayer.CountDown = Convert.ToInt32(result[ServerInfoData.COUNT_DOWN].ToString());
+                Client.ModPlayer.localPlayer.SetTime = Convert.ToInt32(result[ServerInfoData.SET_TIME].ToString()); ;
+                Client.ModPlayer.localPlayer.StepTime = Convert.ToInt32(result[ServerInfoData.STEP_TIME].ToString());
+                Client.ModPlayer.localPlayer.CountDown = Convert.ToInt32(result[ServerInfoData.COUNT_DOWN].ToString());
+                Client.ModPlayer.remotePlayer.SetTime = Convert.ToInt32(result[ServerInfoData.SET_TIME].ToString());
+                Client.ModPlayer.remotePlayer.StepTime = Convert.ToInt32(result[ServerInfoData.STEP_TIME].ToString());
+                Client.ModPlayer.remotePlayer.CountDown = Convert.ToInt32(result[ServerInfoData.COUNT_DOWN].ToString());
                 UI.OnlineGame.instance.SuccessGameStart();
             });
             // Game event listeners are registered only after the start event, so moves or offers
@@ -1021,14 +1014,14 @@ namespace GameClient
         private void onQueueGameUndoAgreeCallBack(SimpleJson.JsonObject result)
         {
          
-            if (ModPlayer.localPlayer.IsSelfTurn)
+            if (Client.ModPlayer.localPlayer.IsSelfTurn)
             {
-                ModPlayer.localPlayer.IsPutChessEnable = true;
+                Client.ModPlayer.localPlayer.IsPutChessEnable = true;
             }
          
             // The turn flag is read before the undo is applied, so input is re-enabled only if it
             // is already the local player's turn.
-            var isSelf = (ModPlayer.localPlayer.ChessColor == Convert.ToInt32(result[ServerInfoData.CHESS_COLOR].ToString()) - 1);
+            var isSelf = (Client.ModPlayer.localPlayer.ChessColor == Convert.ToInt32(result[ServerInfoData.CHESS_COLOR].ToString()) - 1);
             if (!UI.OnlineGame.instance.IsPlayWithSelf)
             {
                 Loom.DispatchToMainThread(() =>
@@ -1057,7 +1050,7 @@ namespace GameClient
         {
             // Same rule as draw offers: an undo request carrying our own colour is refused
             // automatically, and only the opponent's request is shown.
-            if (ModPlayer.localPlayer.ChessColor != Convert.ToInt32(result[ServerInfoData.CHESS_COLOR].ToString()) - 1)
+            if (Client.ModPlayer.localPlayer.ChessColor != Convert.ToInt32(result[ServerInfoData.CHESS_COLOR].ToString()) - 1)
             {
                 Loom.DispatchToMainThread(() =>
                 {
@@ -1076,7 +1069,7 @@ namespace GameClient
         {
             // Outside play-with-self both sides show the refusal with chat line 12; in
             // play-with-self only the non-local colour does.
-            var isSelf = (ModPlayer.localPlayer.ChessColor == Convert.ToInt32(result[ServerInfoData.CHESS_COLOR].ToString()) - 1);
+            var isSelf = (Client.ModPlayer.localPlayer.ChessColor == Convert.ToInt32(result[ServerInfoData.CHESS_COLOR].ToString()) - 1);
             if (!UI.OnlineGame.instance.IsPlayWithSelf)
             {
                 Loom.DispatchToMainThread(() =>
@@ -1125,7 +1118,7 @@ namespace GameClient
                     Loom.DispatchToMainThread(() =>
                     {
                         UI.OnlineGame.instance.FailLogin();
-                        AnalyticsManager.Event(AnalyticsEventId.OG_Net_Close);
+                        Client.ModPlugin.AnalyticsManager.Event(AnalyticsEventId.OG_Net_Close);
                     });
 
                     break;
@@ -1148,7 +1141,7 @@ namespace GameClient
                         {
                             Debug.LogError("显示网络异常对话框");
                             UI.OnlineGame.instance.FailLogin();
-                            AnalyticsManager.Event(AnalyticsEventId.OG_Net_Disconnect);
+                            Client.ModPlugin.AnalyticsManager.Event(AnalyticsEventId.OG_Net_Disconnect);
                         });
                     }
 
@@ -1160,14 +1153,14 @@ namespace GameClient
                         // A network error is shown as server maintenance rather than as a failed
                         // login.
                         UI.OnlineGame.instance.ServerMaintain();
-                        AnalyticsManager.Event(AnalyticsEventId.OG_SerrorError);
+                        Client.ModPlugin.AnalyticsManager.Event(AnalyticsEventId.OG_SerrorError);
                     });
                     break;
                 case Pomelo.DotNetClient.NetWorkState.TIMEOUT:
                     Loom.DispatchToMainThread(() =>
                     {
                         UI.OnlineGame.instance.FailLogin();
-                        AnalyticsManager.Event(AnalyticsEventId.OG_Net_TimeOut);
+                        Client.ModPlugin.AnalyticsManager.Event(AnalyticsEventId.OG_Net_TimeOut);
                     });
                     Debug.LogError("联网超时");
                     break;
@@ -1185,7 +1178,7 @@ namespace GameClient
             {
                 UI.OnlineGame.instance.FailLogin();
             });
-            AnalyticsManager.Event(AnalyticsEventId.OG_Net_MsgIndexError);
+            Client.ModPlugin.AnalyticsManager.Event(AnalyticsEventId.OG_Net_MsgIndexError);
         }
     }
    

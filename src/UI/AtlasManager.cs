@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UI;
-using Update.MGUpdate;
+using static Update.MGUpdate;
 
 namespace UI
 {

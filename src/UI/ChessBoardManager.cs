@@ -121,15 +121,15 @@ namespace UI
                 case GAMEMODE.PLAYER_AI:
                     SingleGame.instance.StartPlayerWithAi();
                     Client.ModPlugin.AnalyticsManager.StartLevel(AnalyticsEventId.SG_Level);
-                    if (aiLevel == AILEVEL.EASY)
+                    if (Client.ModGame.AiLevel == AILEVEL.SIMPLE)
                     {
                         Client.ModPlugin.AnalyticsManager.Event(AnalyticsEventId.Game_AI_Easy);
                     }
-                    else if (aiLevel == AILEVEL.NORMAL)
+                    else if (Client.ModGame.AiLevel == AILEVEL.NORMAL)
                     {
                         Client.ModPlugin.AnalyticsManager.Event(AnalyticsEventId.Game_AI_Normal);
                     }
-                    else if (aiLevel == AILEVEL.NORMAL)
+                    else if (Client.ModGame.AiLevel == AILEVEL.HARD)
                     {
                         Client.ModPlugin.AnalyticsManager.Event(AnalyticsEventId.Game_AI_Hard);
                     }
@@ -191,7 +191,7 @@ namespace UI
         {
             // Sets busy and copies the result into the shared game status at once, before the 0.8
             // s delay that comes ahead of rewards and the game-over dialog.
-            busy = true;
+            isBusy = true;
             Client.ModGame.gameStatu = result;
             var delay = 0.8f;
             StartCoroutine(ShowGameOver(delay));
@@ -783,7 +783,7 @@ namespace UI
                 int pc = pos.pcList[pos.pcList.Count - 1];
                 // Read before UndoMakeMove, while the moved piece still stands on its target
                 // square, to learn which side made the move.
-                int targetPc = pos.squares[flipped(CChess.DST(mv))];
+                int targetPc = pos.squares[CChess.DST(mv)];
                 pos.UndoMakeMove();
                 PieceSelectManager.instance.UndoMoveChess(flipped(CChess.SRC(mv)), flipped(CChess.DST(mv)),
                     pc, () =>
@@ -821,7 +821,7 @@ namespace UI
                         {
                             int mv2 = pos.mvList[pos.mvList.Count - 1];
                             int pc2 = pos.pcList[pos.pcList.Count - 1];
-                            int targetPc2 = pos.squares[flipped(CChess.DST(mv2))];
+                            int targetPc2 = pos.squares[CChess.DST(mv2)];
                             pos.UndoMakeMove();
                             PieceSelectManager.instance.UndoMoveChess(flipped(CChess.SRC(mv2)), flipped(CChess.DST(mv2)),
                                 pc2, () =>

@@ -19,7 +19,7 @@ namespace UI
         /// </summary>
         void OnEnable()
         {
-            if (playerType == PlayerType.Player)
+            if (playerType == PlayerType.LocalPlayer)
             {
                 icon.sprite = AtlasManager.GetSprite("Atlas_Menu", GameClient.Client.ModPlayer.localPlayer.IconNum.ToString());
                 playerName.text = GameClient.Client.ModPlayer.localPlayer.NickName.ToString();
@@ -46,7 +46,7 @@ namespace UI
         public void UpdateRankData()
         {
 
-            if (playerType == PlayerType.Player)
+            if (playerType == PlayerType.LocalPlayer)
             {
                 rank.text = "排名：" + GameClient.Client.ModPlayer.localPlayer.Rank.ToString();
             }
@@ -63,7 +63,7 @@ namespace UI
         public void SetReason()
         {
 
-            if (playerType == PlayerType.Player)
+            if (playerType == PlayerType.LocalPlayer)
             {
                 if (GameClient.Client.ModPlayer.localPlayer.TimeOut)
                 {

@@ -1,6 +1,5 @@
-using GameLogic;
 using UnityEngine;
-using Update.MGUpdate;
+using static Update.MGUpdate;
 using UnityEngine.UI;
 
 namespace UI

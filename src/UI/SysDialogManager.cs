@@ -177,7 +177,13 @@ namespace UI
 		Effect_RedPoint,
 		Effect_BlackPoint,
 		Effect_RedTimeOut,
-		Effect_BlackTimeOut
+		Effect_BlackTimeOut,
+		RedLightning,
+		BlackLightning,
+		RedFireworks,
+		BlackFireworks,
+		Win,
+		Lose
 	}
 
 	public enum FadeType

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Update.MGUpdate;
 using UI;
 
 namespace UI

@@ -1,6 +1,4 @@
 using UnityEngine;
-using TorleLia.Extensions;
-using TorleLia.Timing;
 
 namespace Update
 {

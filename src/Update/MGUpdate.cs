@@ -3,8 +3,6 @@ using SimpleJson;
 using UI;
 using UnityEngine;
 using TorleLia.Data.Json;
-using Timer = TorleLia.Timing.Timer;
-using TorleLia.Timing;
 using Update.Resource;
 
 namespace Update

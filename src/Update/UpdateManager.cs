@@ -5,7 +5,6 @@ using System.Threading;
 using UnityEngine;
 using System.IO;
 using Update.Resource;
-using TorleLia.Timing;
 
 
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using UnityEngine;
-using Timer = TorleLia.Timing.Timer;
-using TorleLia.Timing;
 using SimpleJson;
 using TorleLia.Data.Json;
 using ICSharpCode.SharpZipLib.Zip;
@@ -13,15 +11,6 @@ using ICSharpCode.SharpZipLib.Zip;
 
 namespace Update
 {
-    public enum PubishType
-    {
-        Debug,
-        Designer,
-        Test,
-        OnlineDebug,
-        Publish
-    }
-
 	[System.Serializable]
 	public class VersionMainInfo{
 

@@ -1,4 +1,3 @@
-using Pomelo.Protobuf;
 
 namespace Pomelo.DotNetClient
 {

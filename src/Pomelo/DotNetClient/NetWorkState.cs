@@ -1,6 +1,5 @@
 using System.Net.Sockets;
 using System.ComponentModel;
-using Pomelo.Protobuf;
 
 namespace Pomelo.DotNetClient
 {

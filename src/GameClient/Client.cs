@@ -143,7 +143,7 @@ namespace GameClient
                     case ReleaseState.Develop:
                         return "203.0.113.11";
                     case ReleaseState.Local:
-                        return "192.168.10.8";
+                        return GameConfig.Instance.pConfig.localHost;
                     default:
                         Debug.LogError("位置的服务器类型 " + GameConfig.Instance.pConfig.releaseState);
                         return string.Empty;

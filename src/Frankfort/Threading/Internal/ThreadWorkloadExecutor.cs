@@ -1,4 +1,3 @@
-using Frankfort.Collections;
 
 namespace Frankfort.Threading.Internal
 {

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// 本地存档读写，基于PlayerPrefs；bool存为int（1为真，0为假）
+/// </summary>
+public static class CommonUtil
+{
+    public static bool GetBool(string key, bool def = false)
+    {
+        return PlayerPrefs.GetInt(key, def ? 1 : 0) != 0;
+    }
+
+    public static void SetBool(string key, bool value)
+    {
+        PlayerPrefs.SetInt(key, value ? 1 : 0);
+    }
+
+    public static int GetInt(string key, int def)
+    {
+        return PlayerPrefs.GetInt(key, def);
+    }
+
+    public static void SetInt(string key, int value)
+    {
+        PlayerPrefs.SetInt(key, value);
+    }
+
+    public static float GetFloat(string key, float def)
+    {
+        return PlayerPrefs.GetFloat(key, def);
+    }
+
+    public static void SetFloat(string key, float value)
+    {
+        PlayerPrefs.SetFloat(key, value);
+    }
+
+    public static string GetString(string key, string def)
+    {
+        return PlayerPrefs.GetString(key, def);
+    }
+
+    public static void SetString(string key, string value)
+    {
+        PlayerPrefs.SetString(key, value);
+    }
+
+    public static bool HasKey(string key)
+    {
+        return PlayerPrefs.HasKey(key);
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Globalization;
+
+namespace TorleLia.Data.Json
+{
+    /// <summary>
+    /// JSON值；JObject/JArray之外的值（字符串、数字、布尔、null）都是JToken。
+    /// JObject取不存在的键时返回JType.None的JToken，而不是null，Opt*对它返回默认值。
+    /// </summary>
+    public class JToken
+    {
+        private readonly JType type;
+        private readonly object value;
+
+        internal JToken(JType type, object value = null)
+        {
+            this.type = type;
+            this.value = value;
+        }
+
+        public JType Type
+        {
+            get { return type; }
+        }
+
+        internal object Value
+        {
+            get { return value; }
+        }
+
+        public string AsString()
+        {
+            return Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        public int AsInt()
+        {
+            return Convert.ToInt32(value, CultureInfo.InvariantCulture);
+        }
+
+        public float AsFloat()
+        {
+            return Convert.ToSingle(value, CultureInfo.InvariantCulture);
+        }
+
+        public bool AsBool()
+        {
+            return Convert.ToBoolean(value, CultureInfo.InvariantCulture);
+        }
+
+        public int OptInt(int def)
+        {
+            return value == null ? def : AsInt();
+        }
+
+        public string OptString()
+        {
+            return value == null ? null : AsString();
+        }
+
+        public override string ToString()
+        {
+            var writer = new JsonWriter();
+            writer.Write(this);
+            return writer.ToString();
+        }
+    }
+}

@@ -6,6 +6,7 @@ using System.Linq;
 using GameClient;
 using PelveLor;
 using UI;
+using PlayerType = UI.PlayerType;
 using Update;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -35,6 +36,8 @@ namespace Example
 			foreach (var module in new[] { typeof(ModPlugin), typeof(ModNetWork), typeof(ModEndGame), typeof(ModGame), typeof(ModPlayer), typeof(ModAds) })
 				Obj(s.client, module.Name, module);
 			s.client.GetComponentInChildren<ModEndGame>(true).chapterList = new List<string>();
+			// The store plug-in answers by UnitySendMessage to the object of this name.
+			Obj(s.client.transform.Find("ModPlugin").gameObject, "BillingManager", typeof(BillingManager));
 			s.uiRoot = BuildUIRoot();
 			// Unity's script execution order: MGUpdate wakes before Client, the UI after both.
 			foreach (var root in s.Roots) root.SetActive(true);

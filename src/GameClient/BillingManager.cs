@@ -23,14 +23,17 @@ namespace GameClient
 
         public void InitStore()
         {
+            _InitStore();
         }
 
         public void Buy(string productID, string uid)
         {
+            _Buy(productID, uid);
         }
 
         public void Restore(string productID)
         {
+            _Restore(productID);
         }
 
         /// <summary>

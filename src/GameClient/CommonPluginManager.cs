@@ -91,18 +91,22 @@ namespace GameClient
 
         public void CheckGameCenter()
         {
+            _CheckGameCenter();
         }
 
         public void ShowAchievemenu()
         {
+            _ShowAchievement();
         }
 
         public void reportScoreToLeaderboard(string gameCenterName, int score)
         {
+            _reportScoreToLeaderboard(gameCenterName, score);
         }
 
         public void reportCompletionToAchievement(string achieveName, float point, bool finish)
         {
+            _reportCompletionToAchievement(achieveName, point, finish);
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ namespace UI
     /// </summary>
     public enum NewPieceType
     {
+        NONE = 0,
         R_KING = 8,
         R_BISHOP = 9,
         R_ELEPHANT = 10,

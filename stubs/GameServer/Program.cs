@@ -1,6 +1,6 @@
 // Stand-in of the game's server, for running the game and its tests on 127.0.0.1: the Pomelo gate and
 // connector (Pomelo.cs, Game.cs) and the HTTP host of the config files and the puzzle-data package, which
-// is zipped at start from the text files under www/package.
+// is zipped at start from the text files under www/package and the game's shipped puzzle index.
 //   dotnet run --project stubs/GameServer -- [--host 127.0.0.1] [--gate-port 9627] [--connector-port 9628]
 //     [--http-port 80] [--game-version a.b.c] [--min-version a.b.c] [--package-version a.b.c.d]
 //     [--set-time 600] [--step-time 180] [--count-down 30]
@@ -8,6 +8,8 @@
 using System.IO.Compression;
 using System.Net;
 using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using GameServer;
 
@@ -50,13 +52,26 @@ byte[] Config(string file, params (string key, string option)[] fields)
 served["/upload/android/GameConfig.json"] = Config("GameConfig.json", ("gameVersion", "game-version"), ("minVersion", "min-version"));
 served["/upload/android/MannalConfig.json"] = Config("MannalConfig.json", ("version", "package-version"));
 var packageUrl = (string)JsonNode.Parse(served["/upload/android/MannalConfig.json"])["url"];
+// The package's fileName.json replaces the game's whole puzzle index, so it is the shipped index with
+// the new levels of www/package/newLevels.json numbered on after it; the puzzle files go in as they are.
+var packageDir = Path.Combine(www, "package");
+var index = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "shipped/fileName.json"))).AsArray();
+foreach (var level in JsonNode.Parse(File.ReadAllText(Path.Combine(packageDir, "newLevels.json"))).AsArray())
+{
+    var entry = level.DeepClone();
+    entry["index"] = index.Count + 1;
+    index.Add(entry);
+}
 var zip = new MemoryStream();
 using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
 {
-    var packageDir = Path.Combine(www, "package");
-    foreach (var file in Directory.GetFiles(packageDir, "*", SearchOption.AllDirectories).Order())
+    using (var writer = new StreamWriter(archive.CreateEntry("fileName.json").Open()))
     {
-        archive.CreateEntryFromFile(file, Path.GetRelativePath(packageDir, file).Replace('\\', '/'));
+        writer.Write(index.ToJsonString(new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
+    }
+    foreach (var file in Directory.GetFiles(Path.Combine(packageDir, "qipu")).Order())
+    {
+        archive.CreateEntryFromFile(file, "qipu/" + Path.GetFileName(file));
     }
 }
 served[packageUrl] = zip.ToArray();

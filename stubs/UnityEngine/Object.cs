@@ -29,6 +29,8 @@ namespace UnityEngine
 			return ReferenceEquals(x, y);
 		}
 		public static bool operator !=(Object x, Object y) { return !(x == y); }
+		/// <summary>`if (obj)`: true while the object exists.</summary>
+		public static implicit operator bool(Object exists) { return !IsNull(exists); }
 		public override bool Equals(object other) { return other is Object ? this == (Object)other : other == null && IsNull(this); }
 		public override int GetHashCode() { return m_id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -58,7 +60,7 @@ namespace UnityEngine
 			foreach (var o in FindObjectsOfType(typeof(T))) list.Add((T)o);
 			return list.ToArray();
 		}
-		/// <summary>Components of active objects (and loaded assets) of that type, as Unity returns them.</summary>
+		/// <summary>Active objects and their components of that type (no prefab templates, no inactive objects).</summary>
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			var list = new List<Object>();
@@ -67,7 +69,7 @@ namespace UnityEngine
 				if (go.m_destroyed || !go.activeInHierarchy) continue;
 				if (type.IsInstanceOfType(go)) list.Add(go);
 				foreach (var c in go.m_components)
-					if (type.IsInstanceOfType(c) && (!(c is Behaviour) || ((Behaviour)c).enabled)) list.Add(c);
+					if (!c.m_destroyed && type.IsInstanceOfType(c)) list.Add(c);
 			}
 			return list.ToArray();
 		}
@@ -87,7 +89,6 @@ namespace UnityEngine
 		bool m_activeSelf = true;
 		string m_tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, new Type[0]) { }
 		public GameObject(string name, params Type[] components)
 		{

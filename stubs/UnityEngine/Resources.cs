@@ -181,22 +181,19 @@ namespace UnityEngine
 		public override string ToString() { return text; }
 	}
 
-	public class Texture : Object
-	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
-	}
+	public class Texture : Object { }
 
 	public sealed class Texture2D : Texture
 	{
-		Color[] m_pixels;
+		readonly int width;
+		readonly Color[] m_pixels;
 		public Texture2D(int width, int height)
 		{
 			this.width = width;
-			this.height = height;
 			m_pixels = new Color[width * height];
 		}
 		public void SetPixel(int x, int y, Color color) { m_pixels[y * width + x] = color; }
+		/// <summary>No GPU: nothing to upload.</summary>
 		public void Apply() { }
 	}
 

@@ -230,7 +230,7 @@ namespace UnityEngine
 		internal static void CallAll(string message)
 		{
 			foreach (var mb in behaviours.ToArray())
-				if (mb.m_started && mb.m_live && !mb.m_destroyed && !mb.m_pendingDestroy) CallMessage(mb, message);
+				if (mb.m_started && mb.m_live && !mb.m_destroyed) CallMessage(mb, message);
 		}
 
 		/// <summary>Host SendMessage: the method with one string argument (or none) on each behaviour of the object.</summary>

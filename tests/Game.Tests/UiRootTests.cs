@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,6 +10,7 @@ namespace Game.Tests
     /// The UI root (MainUIController, TipRootController, EventTriggerListener, AudioController,
     /// UIPreLoadManager) reached through the game's own buttons and start-up.
     /// </summary>
+    [Collection("Engine")]
     public class UiRootTests
     {
         class EnableCount : MonoBehaviour
@@ -41,6 +43,7 @@ namespace Game.Tests
         public void DialogButtonShowsDialogOverMenuAndCloseButtonHidesItAfterItsAnimation()
         {
             MainUIController ui = NewRoot();
+            DOTween.defaultAutoKill = false; // as MainMenuBoard sets it, so a dialog's tweens replay
             UIEffectDialog effect = Prefab("PauseDialog").AddComponent<UIEffectDialog>();
             effect.openClass = effect.closeClass = BaseEffect.UIAnimationClass.Scale;
             Prefab("DialogBlackBG").AddComponent<DialogBlackBG>();
@@ -58,6 +61,7 @@ namespace Game.Tests
             Assert.True(dialog.activeSelf);
             EngineHost.Run(0.5f);
             Assert.False(dialog.activeSelf);
+            DOTween.defaultAutoKill = true;
         }
 
         [Fact]

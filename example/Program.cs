@@ -146,7 +146,7 @@ namespace Example
 			if (board != null) Board(board);
 		}
 
-		/// <summary>Texts of the active objects under root; * marks what can be tapped (its child texts on its line).</summary>
+		/// <summary>Texts of the active objects under root; * marks what a tap reaches (with its child texts on its line).</summary>
 		static void Describe(GameObject root, string title)
 		{
 			Console.WriteLine(title + ":");
@@ -154,7 +154,7 @@ namespace Example
 			foreach (var go in Tree(root).Where(g => g.activeInHierarchy && g.GetComponent<Piece>() == null))
 			{
 				if (go.transform.parent != null && summed.Contains(go.transform.parent.gameObject)) continue;
-				string tap = go.GetComponent<IPointerClickHandler>() != null ? " *" : "";
+				string tap = go.GetComponents<IPointerClickHandler>().Any(h => !(h is Behaviour) || ((Behaviour)h).enabled) ? " *" : "";
 				var text = go.GetComponent<Text>();
 				var item = go.GetComponent<EndGameItem>();
 				var setting = go.GetComponent<BtnSettingSwitch>();

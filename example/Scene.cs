@@ -295,7 +295,8 @@ namespace Example
 			Hidden(board.chapterListScrollView.gameObject);
 			var chapters = Add<ChapterListItem>(board.chapterListScrollView.gameObject, "ChapterList", typeof(GridLayoutGroup));
 			chapters.itemName = ListItemName.ChapterItem;
-			chapters.GetComponent<GridLayoutGroup>().cellSize = new Vector2(400, 60);
+			chapters.gridLayoutGroup = chapters.GetComponent<GridLayoutGroup>();
+			chapters.gridLayoutGroup.cellSize = new Vector2(400, 60);
 			chapters.shieldLayer = Hidden(Pic(panel, "ChapterShield").gameObject);
 		}
 
@@ -514,7 +515,8 @@ namespace Example
 			var chat = Dialog(DialogName.ChatDialog, "聊天");
 			var chats = Add<ChatListItem>(chat, "ChatList", typeof(GridLayoutGroup));
 			chats.itemName = ListItemName.ChatItem;
-			chats.GetComponent<GridLayoutGroup>().cellSize = new Vector2(400, 60);
+			chats.gridLayoutGroup = chats.GetComponent<GridLayoutGroup>();
+			chats.gridLayoutGroup.cellSize = new Vector2(400, 60);
 			Ok(chat, "BtnClose", "关闭");
 
 			var info = Dialog(DialogName.PlayerInfoDialog, "", typeof(PlayerInfoDialog));

@@ -77,5 +77,5 @@ void _reportScoreToLeaderboard(const char *gameCenterName, int score)
 
 void _reportCompletionToAchievement(const char *achieveName, float point, int finish)
 {
-	say("Game Center achievement %s at %.1f%%, finished %d", achieveName, point, finish);
+	say("Game Center achievement %s at %.1f%%, finish %d", achieveName, point, finish);
 }

@@ -89,8 +89,9 @@ namespace UnityEngine
 			Input.Click();
 			if (!go.activeInHierarchy) { Debug.LogWarning("Tap on inactive object " + go.name); return; }
 			var data = new PointerEventData(null) { position = Input.mousePosition, pointerPress = go };
-			foreach (var h in go.GetComponents<IPointerClickHandler>())
-				if (Enabled(h)) Guard(() => h.OnPointerClick(data));
+			// The enabled handlers are gathered before any runs, as Unity does.
+			foreach (var h in System.Array.FindAll(go.GetComponents<IPointerClickHandler>(), Enabled))
+				Guard(() => h.OnPointerClick(data));
 			var button = go.GetComponent<UI.Button>();
 			if (button != null && button.IsInteractable() && button.isActiveAndEnabled) Guard(button.onClick.Invoke);
 		}

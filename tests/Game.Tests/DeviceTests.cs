@@ -15,7 +15,6 @@ namespace Game.Tests
     /// The jobs that reach the phone's services (ads, video reward, rate reward, remove ads, the store), on the
     /// scene the start builds, through the game's own buttons. Each test has its own data folder.
     /// </summary>
-    [Collection("Engine")]
     public class DeviceTests
     {
         Scene scene;

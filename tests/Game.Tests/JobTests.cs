@@ -16,7 +16,6 @@ namespace Game.Tests
     /// The offline jobs from the main menu, on the scene the start builds (example/Scene.cs), through the
     /// game's own buttons and board taps. Each test has its own data folder.
     /// </summary>
-    [Collection("Engine")]
     public class JobTests
     {
         Scene scene;

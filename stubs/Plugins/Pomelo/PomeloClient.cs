@@ -47,10 +47,10 @@ namespace Pomelo.DotNetClient
                     return;
                 }
             }
-            catch (AggregateException e)
+            catch (Exception e)
             {
                 socket.Close();
-                var se = e.InnerException as SocketException;
+                var se = (e.InnerException ?? e) as SocketException;
                 NetWorkChanged(se != null && se.SocketErrorCode == SocketError.ConnectionRefused ? NetWorkState.CLOSED : NetWorkState.ERROR);
                 return;
             }

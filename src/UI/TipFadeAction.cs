@@ -37,7 +37,7 @@ namespace UI
          
         public void ShowTip()
         {
-            Sequence s = DOTween.Sequence();
+            s = DOTween.Sequence();
             s.Append(canvasGroup.DOFade(1, 0.5f));
             s.AppendInterval(delayTime);
             s.Append(canvasGroup.DOFade(0, 0.5f));

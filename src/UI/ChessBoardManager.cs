@@ -862,7 +862,7 @@ namespace UI
         {
             if (Client.ModGame.GameMode == GAMEMODE.ENDGAME)
             {
-                EndGame.instance.MoveCount--;
+                EndGame.instance.MoveCount = pos.mvList.Count;
             }
 
             // The undo allowance is charged and the AI is started again only when the player's

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using GameClient;
 using PelveLor;
 using UI;
@@ -29,6 +30,10 @@ namespace Example
 		public static Scene Build()
 		{
 			var s = new Scene();
+			// A launch starts with a new process's statics: ResPathManager's folder map, filled once per
+			// process, is empty, and the video-ad plug-in has no listeners yet.
+			((System.Collections.IDictionary)typeof(ResPathManager).GetField("s_upgradeResDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+			foreach (var f in typeof(Vungle).GetFields(BindingFlags.NonPublic | BindingFlags.Static)) f.SetValue(null, null);
 			BuildPrefabs();
 			s.mgUpdate = Root("MGUpdate", typeof(UIPreLoadManager), typeof(UpdateManager), typeof(CheckAdsController), typeof(CheckUpdate), typeof(MGUpdate));
 			s.mgUpdate.GetComponent<MGUpdate>().gamekey = new GameKey();
@@ -148,12 +153,12 @@ namespace Example
 
 		static GameObject Menu(MenuName name, params Type[] types) { return Prefab(name.ToString(), types); }
 
-		/// <summary>A dialog with its script(s) and a "Tip" text.</summary>
+		/// <summary>A dialog with its script(s) and, unless tip is null, a "Tip" text.</summary>
 		static GameObject Dialog(DialogName name, string tip, params Type[] types)
 		{
 			var go = Prefab(name.ToString(), types);
 			Pic(go, "BackGround");
-			Label(go, "Tip", tip);
+			if (tip != null) Label(go, "Tip", tip);
 			return go;
 		}
 
@@ -410,7 +415,7 @@ namespace Example
 			Btn(pause, "BtnPauseHome", "返回主页", typeof(BackHomeButton));
 			Open(pause, "BtnPauseSetting", "设置", DialogType.GameSetting);
 
-			var over = Dialog(DialogName.GameOverDialog, "", typeof(GameOverDialog));
+			var over = Dialog(DialogName.GameOverDialog, null, typeof(GameOverDialog));
 			var d = over.GetComponent<GameOverDialog>();
 			d.backGround = over.transform.Find("BackGround").GetComponent<Image>();
 			d.titleText = Label(over, "Title", "", typeof(Outline));
@@ -477,7 +482,7 @@ namespace Example
 			md.slider = Add<Slider>(match, "Slider");
 			Btn(match, "BtnOnlineCancelMatch", "取消匹配", typeof(BtnOnlineCancelMatch));
 
-			var over = Dialog(DialogName.OnlineGameOverDialog, "", typeof(OnlineGameOverDialog));
+			var over = Dialog(DialogName.OnlineGameOverDialog, null, typeof(OnlineGameOverDialog));
 			var od = over.GetComponent<OnlineGameOverDialog>();
 			od.gameResultLabel = Label(over, "Result", "", typeof(Outline));
 			od.gameResultOutline = od.gameResultLabel.GetComponent<Outline>();
@@ -519,7 +524,7 @@ namespace Example
 			chats.gridLayoutGroup.cellSize = new Vector2(400, 60);
 			Ok(chat, "BtnClose", "关闭");
 
-			var info = Dialog(DialogName.PlayerInfoDialog, "", typeof(PlayerInfoDialog));
+			var info = Dialog(DialogName.PlayerInfoDialog, null, typeof(PlayerInfoDialog));
 			var pd = info.GetComponent<PlayerInfoDialog>();
 			pd.portraitImage = Pic(info, "Portrait");
 			pd.nameLb = Label(info, "Name", "");

@@ -1,8 +1,6 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Example;
 using GameClient;
 using UI;
@@ -29,8 +27,6 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("UNITY_DATA_PATH", data);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_PATH", data);
             EngineHost.Reset();
-            // Each Start is a new launch; the folder map ResPathManager fills once per process starts empty.
-            ((IDictionary)typeof(Update.ResPathManager).GetField("s_upgradeResDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             scene = Scene.Build();
             Assert.True(EngineHost.RunUntil(() => scene.Find("BtnSingleGame") != null, 5));
         }

@@ -23,8 +23,8 @@ namespace GameClient
 			Client.ModAds.AdmobInterRate = json["admobInterRate"].AsFloat();
 			Client.ModAds.VungleVideoRate = json["vungleVideoRate"].AsFloat();
 			
-			Client.ModGame.MinVersion = json["minVersion"].AsString();
 			Client.ModGame.GameVersion = json["gameVersion"].AsString();
+			Client.ModGame.MinVersion = json["minVersion"].AsString();
 			Client.ModGame.IsDiaplayRate = json["displayrateme"].AsBool();
 			
 			Client.ModGame.IsDiaplayRate = json["displayrateme"].AsBool ();

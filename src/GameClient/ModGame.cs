@@ -264,8 +264,9 @@ namespace GameClient
             }
             set
             {
-                // Same guard as GameVersion: empty or unchanged input does nothing.
-                if(string.IsNullOrEmpty(value) || minVersion.Equals(value))
+                // Empty input does nothing. An unchanged value still runs the check below, since
+                // the forced-update flag is not saved and starts false on every launch.
+                if(string.IsNullOrEmpty(value))
                 {
                     return;
                 }

@@ -29,12 +29,23 @@ namespace Update
 		/// </summary>  
         System.Action failedLoad;
 
+		/// <summary>  
+		/// 线程池解压结束后交给主线程执行的结果（SuccessUpdate 或 FailUpdate）  
+		/// </summary>  
+		System.Action unZipDone;
+
 		void Update(){
+			if (unZipDone != null)
+			{
+				unZipDone();
+				unZipDone = null;
+			}
 			if (loadFinish) 
 			{
 				loadFinish = false;
 				CommonUtil.SetBool("qipuUpdateTip", true);
-				this.gameObject.SetActive(false);
+				// 只关掉本组件：关掉整个物体会停掉同一物体上仍在进行的预加载和配置请求
+				this.enabled = false;
 			}
 		}
 		public string GetZipSizeStr(int byteCount){
@@ -161,7 +172,7 @@ namespace Update
 	                        {
 	                        }, () =>
                             {
-                                updateManager.SuccessUpdate();
+                                updateManager.unZipDone = updateManager.SuccessUpdate;
                             });
 
 	                        if (err != null)
@@ -185,7 +196,7 @@ namespace Update
 			}
 
 			void UnPackErrorDeal(){
-				updateManager.FailUpdate ();
+				updateManager.unZipDone = updateManager.FailUpdate;
 			}
 		}
 

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using Example;
 using GameClient;
@@ -107,19 +108,23 @@ namespace Game.Tests
             return MainUIController.Instance.CurrentDialogType == DialogType.None && scene.Find("BtnOnlineStart") != null;
         }
 
+        /// <summary>A new launch on its own data folder, run until the main menu shows.</summary>
         static Scene StartScene()
         {
+            string data = Path.Combine(Path.GetTempPath(), "onlinetests-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", data);
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_PATH", data);
             EngineHost.Reset();
             Scene scene = Scene.Build();
-            Assert.True(Until(() => scene.Find("BtnOnline") != null, 10));
+            Assert.True(EngineHost.RunUntil(() => scene.Find("BtnOnline") != null, 5));
             return scene;
         }
 
+        /// <summary>Lets a button that just appeared start (and its dialog open) before the tap, and what it shows start after.</summary>
         static void Tap(Scene scene, string name)
         {
-            GameObject go = scene.Find(name);
-            Assert.True(go != null, name + " is not on screen");
-            EngineHost.Tap(go);
+            EngineHost.Run(0.5f);
+            scene.Tap(name);
             EngineHost.Frame();
         }
 
@@ -141,15 +146,18 @@ namespace Game.Tests
 
         static readonly Lazy<string> ServerDll = new Lazy<string>(() =>
         {
-            string root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "stubs/GameServer/GameServer.csproj")))
-                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            string root = RepoRoot();
             string artifacts = Path.Combine(Path.GetTempPath(), "game-tests-server");
             Process build = Process.Start(new ProcessStartInfo("dotnet", "build \"" + Path.Combine(root, "stubs/GameServer/GameServer.csproj") + "\" --artifacts-path \"" + artifacts + "\" -nologo -v q --disable-build-servers") { UseShellExecute = false });
             build.WaitForExit();
             Assert.Equal(0, build.ExitCode);
             return Path.Combine(artifacts, "bin/GameServer/debug/GameServer.dll");
         });
+
+        static string RepoRoot([CallerFilePath] string thisFile = null)
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "../.."));
+        }
 
         sealed class Server : IDisposable
         {

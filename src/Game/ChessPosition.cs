@@ -437,15 +437,9 @@ namespace Game
 
         public void UndoMakeMove()
         {
-            int last = mvList.Count - 1;
-            int mv = mvList[last];
-            int pcCaptured = pcList[last];
-            mvList.RemoveAt(last);
-            pcList.RemoveAt(last);
-            keyList.RemoveAt(last);
-            chkList.RemoveAt(last);
-            distance--;
-            changeSide();
+            int mv = mvList[mvList.Count - 1];
+            int pcCaptured = pcList[pcList.Count - 1];
+            undoNullMove();
             int pc = squares[CChess.DST(mv)];
             delPiece(CChess.DST(mv));
             addPiece(CChess.SRC(mv), pc);

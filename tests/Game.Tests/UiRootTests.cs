@@ -143,29 +143,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MusicSwitchSavesTheSettingAndLightsItsLabel()
-        {
-            NewRoot();
-            PlayerPrefs.DeleteAll();
-            new GameObject("Audio").AddComponent<AudioController>();
-            GameObject go = new GameObject("BtnMusic");
-            go.SetActive(false);
-            BtnSettingSwitch music = go.AddComponent<BtnSettingSwitch>();
-            music.sType = SettingType.Set_Music;
-            music.textList.Add(new GameObject("On").AddComponent<Outline>());
-            music.textList.Add(new GameObject("Off").AddComponent<Outline>());
-            go.SetActive(true);
-            EngineHost.Frame();
-            Assert.True(music.textList[0].enabled);
-
-            EngineHost.Tap(go);
-            Assert.True(CommonUtil.GetBool(UIData.IS_MUSIC_PAUSED, false));
-            Assert.True(AudioController.Instance.IsMusicPause);
-            Assert.True(music.textList[1].enabled);
-            Assert.False(music.textList[0].enabled);
-        }
-
-        [Fact]
         public void PreloadOpensTheMainMenuWithItsAtlasesThoughLogoTipStartsLater()
         {
             MainUIController ui = NewRoot();

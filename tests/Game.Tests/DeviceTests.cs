@@ -25,10 +25,7 @@ namespace Game.Tests
 
         void Start()
         {
-            string data = Path.Combine(Path.GetTempPath(), "devicetests-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", data);
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_PATH", data);
-            EngineHost.Reset();
+            Launch.Fresh();
             scene = Scene.Build();
             Assert.True(EngineHost.RunUntil(() => scene.Find("BtnSingleGame") != null && Client.ModAds != null && Client.ModAds.AdsInitOver, 5));
         }

@@ -18,15 +18,10 @@ namespace Game.Tests
     {
         Scene scene;
 
-        static string NewFolder() { return Path.Combine(Path.GetTempPath(), "jobtests-" + Guid.NewGuid().ToString("N")); }
-
         /// <summary>A fresh engine on that data folder, run until the main menu shows.</summary>
         void Start(string data = null)
         {
-            data = data ?? NewFolder();
-            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", data);
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_PATH", data);
-            EngineHost.Reset();
+            Launch.Fresh(data);
             scene = Scene.Build();
             Assert.True(EngineHost.RunUntil(() => scene.Find("BtnSingleGame") != null, 5));
         }
@@ -198,7 +193,7 @@ namespace Game.Tests
         [Fact]
         public void J9_CoinsShownAndKeptAcrossRuns()
         {
-            string data = NewFolder();
+            string data = Launch.NewFolder();
             Start(data);
             Tap("BtnEndGame");
             TapItem<EndGameItem>(e => e.itemIndex == 5);
@@ -225,7 +220,7 @@ namespace Game.Tests
         [Fact]
         public void J17_SettingSwitchesAreSavedAndUsedInTheNextGame()
         {
-            string data = NewFolder();
+            string data = Launch.NewFolder();
             Start(data);
             Tap("BtnSetting");
             foreach (var name in new[] { "BtnMusic", "BtnSound", "BtnTip", "BtnWhoFirst", "BtnAiLevel" }) Tap(name);

@@ -27,10 +27,7 @@ namespace Game.Tests
         [Fact]
         public void ListAndPuzzleLoadAndProgressIsReadBack()
         {
-            var data = Path.Combine(Path.GetTempPath(), "own-endgame-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", data);
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_PATH", data);
-            EngineHost.Reset();
+            Launch.Fresh();
 
             var modEndGame = Init();
             Assert.True(modEndGame.EndGameCount >= 51);

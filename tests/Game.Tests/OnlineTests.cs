@@ -111,10 +111,7 @@ namespace Game.Tests
         /// <summary>A new launch on its own data folder, run until the main menu shows.</summary>
         static Scene StartScene()
         {
-            string data = Path.Combine(Path.GetTempPath(), "onlinetests-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", data);
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_PATH", data);
-            EngineHost.Reset();
+            Launch.Fresh();
             Scene scene = Scene.Build();
             Assert.True(EngineHost.RunUntil(() => scene.Find("BtnOnline") != null, 5));
             return scene;

@@ -14,10 +14,7 @@ namespace Game.Tests
         [Fact]
         public void SavedSettingSurvivesReload()
         {
-            var data = Path.Combine(Path.GetTempPath(), "own-settings-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", data);
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_PATH", data);
-            EngineHost.Reset();
+            Launch.Fresh();
 
             var modPlayer = new GameObject("ModPlayer").AddComponent<ModPlayer>();
             Assert.Equal(10000, modPlayer.CoinNum);

@@ -25,7 +25,7 @@ namespace Game.Tests
         readonly Dictionary<string, byte[]> served = new Dictionary<string, byte[]>();
         readonly List<string> requests = new List<string>();
         readonly HttpListener http = new HttpListener();
-        readonly string data = Path.Combine(Path.GetTempPath(), "updatetests-" + Guid.NewGuid().ToString("N"));
+        readonly string data = Launch.NewFolder();
         Scene scene;
 
         public UpdateTests()
@@ -81,9 +81,7 @@ namespace Game.Tests
         void Start()
         {
             int config = Requests(Config), mannal = Requests(Mannal);
-            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", data);
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_PATH", data);
-            EngineHost.Reset();
+            Launch.Fresh(data);
             scene = Scene.Build();
             Assert.True(Until(() => scene.Find("BtnSingleGame") != null && Requests(Config) > config && Requests(Mannal) > mannal, 5));
             Until(() => false, 0.5f);

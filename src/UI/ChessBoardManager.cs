@@ -396,7 +396,7 @@ namespace UI
             else if (sqSelected > 0)
             {
                 var mv = CChess.MOVE(sqSelected, sq);
-                addMove(mv, false);
+                addMove(mv, Client.ModGame.GameMode == GAMEMODE.PLAYER_PALYER && ComputerMove());
             }
         }
 

@@ -92,7 +92,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J3_TwoPlayersTakeTurnsWithoutComputerUndoOrCoins()
+        public void J3_TwoPlayersTakeTurnsWithoutComputerUndoOrCoinsAndBlacksMateNamesBlack()
         {
             Start();
             Tap("BtnSingleGame");
@@ -103,6 +103,10 @@ namespace Game.Tests
             EngineHost.Run(1);
             Move(1, 2, 4, 2);
             Assert.Equal("人人对战", Text(scene.Find("GameBoard/Title")));
+            // Black's two cannons mate on the middle file.
+            foreach (var move in new[] { "86-85", "00-01", "47-43", "42-46", "43-41", "72-42" }) Move(move);
+            Assert.True(EngineHost.RunUntil(() => MainUIController.Instance.CurrentDialogType == DialogType.GameOver, 3));
+            Assert.Equal("黑方胜", Text(scene.Find("GameOverDialog/Title")));
         }
 
         [Fact]

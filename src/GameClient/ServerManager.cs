@@ -97,8 +97,8 @@ namespace GameClient
         //Http连接成功后请求连接服务器，通过网关的host和port，对应用户登录的第4步
         public void RequestGate(String host, int port)
         {
-            // A new client replaces any existing one without disconnecting it or detaching its
-            // state handler, so stop should be called before logging in again.
+            // The previous client is stopped first, so the server sees its connection close.
+            stop();
             client = new Pomelo.DotNetClient.PomeloClient();
             if (client != null)
             {

@@ -205,6 +205,8 @@ namespace UI
         public void StartOnlineGame()
         {
             ChessBoardManager.instance.InitDefaultData();
+            Client.ModPlayer.localPlayer.PutChessCount = 0;
+            Client.ModPlayer.remotePlayer.PutChessCount = 0;
             btnOnlineUndo.UndoCountChange(ChessBoardManager.instance.UndoCount);
             btnOnlineDraw.DrawnCountChange(ChessBoardManager.instance.DrawnCount);
             btnOnlineUndo.EnableBtn(false);
@@ -763,11 +765,11 @@ namespace UI
         {
             if (IsGameStarted)
             {
-                btnOnlineUndo.EnableBtn(false);
                 if (ChessBoardManager.instance.UndoCount > 0)
                 {
                     ChessBoardManager.instance.UndoCount -= 1;
                 }
+                btnOnlineUndo.EnableBtn(false);
                 Client.ModNetWork.doUndo();
                 Client.ModPlugin.AnalyticsManager.Event(AnalyticsEventId.Btn_OG_Undo_Ok);
             }

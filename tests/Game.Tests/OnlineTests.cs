@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -54,6 +55,130 @@ namespace Game.Tests
                     ServerManager.Instance.stop();
                 }
             }
+        }
+
+        [Fact]
+        public void J8_UndoRefusedThenAgreedDrawRefusedChatAndARematchAgainstASecondCopy()
+        {
+            Scene scene = StartScene();
+            using (StartServer())
+            using (var other = new Copy())
+            {
+                try
+                {
+                    Tap(scene, "BtnOnline");
+                    Assert.True(Until(() => LoggedIn(scene), 10));
+                    Assert.True(other.Shows("BtnOnline: 联网对战", 20));
+                    other.Do("tap BtnOnline");
+                    Assert.True(other.Shows("BtnOnlineStart", 10));
+                    other.Do("tap BtnOnlineStart");
+                    Tap(scene, "BtnOnlineStart");
+                    Assert.True(Until(() => OnlineGame.instance.IsGameStarted, 10));
+                    Assert.False(OnlineGame.instance.IsPlayWithSelf);
+
+                    // Each side plays its own moves from its own side of the board until this side has made two.
+                    int own = 0, theirs = 0;
+                    while (own < 2)
+                        Play(other, ref own, ref theirs);
+                    Tap(scene, "BtnOnlineUndo");
+                    Tap(scene, "BtnOnlineRequestUndo");
+                    Assert.False(Button(scene, "BtnOnlineUndo").interactable);
+                    Assert.True(other.Shows("dialog: OnlineUndo", 10));
+                    other.Do("tap BtnOnlineUndoDisAgree");
+                    Assert.True(Until(() => Chat(scene) == DataDef.chatInfo[12], 10));
+                    Assert.False(Button(scene, "BtnOnlineUndo").interactable);
+
+                    Tap(scene, "BtnOnlineDraw");
+                    Tap(scene, "BtnOnlineRequestDraw");
+                    Assert.True(other.Shows("dialog: Draw", 10));
+                    other.Do("tap BtnOnlineDrawDisAgree");
+                    Assert.True(Until(() => Chat(scene) == DataDef.chatInfo[13], 10));
+
+                    string board = Board(other.Show());
+                    int plies = Plies;
+                    Play(other, ref own, ref theirs);
+                    Play(other, ref own, ref theirs);
+                    Tap(scene, "BtnOnlineUndo");
+                    Tap(scene, "BtnOnlineRequestUndo");
+                    Assert.True(other.Shows("dialog: OnlineUndo", 10));
+                    other.Do("tap BtnOnlineUndoAgree");
+                    Assert.True(Until(() => Plies == plies && ChessBoardManager.instance.CanOperation, 10));
+                    Assert.True(Until(() => Board(other.Show()) == board, 10));
+
+                    other.Do("tap BtnChat");
+                    other.Do("tap " + DataDef.chatInfo[1]);
+                    Assert.True(Until(() => Chat(scene) == DataDef.chatInfo[1], 10));
+
+                    // A rematch starts with no own moves counted: the requests wait for the second own move.
+                    Tap(scene, "BtnDefent");
+                    Tap(scene, "BtnOnlineDefeat");
+                    Assert.True(Until(() => MainUIController.Instance.CurrentDialogType == DialogType.OnlineGameOver, 10));
+                    Assert.True(other.Shows("dialog: OnlineGameOver", 10));
+                    other.Do("tap BtnOnlineRestart");
+                    Tap(scene, "BtnOnlineRestart");
+                    Assert.True(Until(() => OnlineGame.instance.IsGameStarted, 10));
+                    own = theirs = 0;
+                    while (own < 1)
+                        Play(other, ref own, ref theirs);
+                    Assert.False(Button(scene, "BtnOnlineUndo").interactable);
+                    Assert.False(Button(scene, "BtnOnlineDraw").interactable);
+
+                    // Leaving mid-game and logging in again closes the old connection: the other side wins at once.
+                    EngineHost.PressKey(KeyCode.Escape);
+                    Tap(scene, "BtnOnline");
+                    Assert.True(Until(() => LoggedIn(scene), 10));
+                    Assert.True(other.Shows("dialog: OnlineGameOver", 10));
+                }
+                finally
+                {
+                    ServerManager.Instance.stop();
+                }
+            }
+        }
+
+        static readonly int[][] OwnMoves = { new[] { 7, 7, 4, 7 }, new[] { 7, 9, 6, 7 }, new[] { 1, 9, 2, 7 } };
+
+        static int Plies { get { return ChessBoardManager.instance.pos.mvList.Count; } }
+
+        /// <summary>The next move of the side whose turn it is: this copy taps the board, the other copy types it.</summary>
+        static void Play(Copy other, ref int own, ref int theirs)
+        {
+            Assert.True(Until(() => ChessBoardManager.instance.CanOperation, 10));
+            int plies = Plies;
+            if (Client.ModPlayer.localPlayer.IsSelfTurn)
+            {
+                var m = OwnMoves[own++];
+                // The new game's pieces start on the next frame.
+                EngineHost.Run(0.5f);
+                var point = UnityEngine.Object.FindObjectOfType<DetectionClickPoint>().gameObject;
+                EngineHost.Tap(point, Scene.SquarePoint(m[0], m[1]));
+                EngineHost.Tap(point, Scene.SquarePoint(m[2], m[3]));
+                Assert.True(Until(() => Plies == plies + 1 && ChessBoardManager.instance.CanOperation && !Client.ModPlayer.localPlayer.IsSelfTurn, 10));
+            }
+            else
+            {
+                var m = OwnMoves[theirs++];
+                // The other copy moves once it has this side's last move on its board.
+                other.Do("wait 1");
+                other.Do("square " + m[0] + " " + m[1]);
+                other.Do("square " + m[2] + " " + m[3]);
+                Assert.True(Until(() => Plies == plies + 1 && ChessBoardManager.instance.CanOperation, 10));
+            }
+        }
+
+        static UnityEngine.UI.Button Button(Scene scene, string name)
+        {
+            return scene.Find(name).GetComponent<UnityEngine.UI.Button>();
+        }
+
+        static string Chat(Scene scene)
+        {
+            return scene.Find("RemotePlayer/ChatBackground/ChatText")?.GetComponent<UnityEngine.UI.Text>().text;
+        }
+
+        static string Board(string shown)
+        {
+            return shown.Substring(shown.IndexOf("board:"));
         }
 
         [Fact]
@@ -159,6 +284,57 @@ namespace Game.Tests
         sealed class Server : IDisposable
         {
             public Process process;
+            public void Dispose()
+            {
+                process.Kill();
+                process.WaitForExit();
+            }
+        }
+
+        /// <summary>A second copy of the game (the example's start, with its own data folder and device id), driven by typed commands.</summary>
+        sealed class Copy : IDisposable
+        {
+            readonly Process process;
+            readonly BlockingCollection<string> lines = new BlockingCollection<string>();
+
+            public Copy()
+            {
+                var info = new ProcessStartInfo("dotnet", "\"" + typeof(Scene).Assembly.Location + "\"")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardInput = true,
+                    RedirectStandardOutput = true,
+                    StandardOutputEncoding = System.Text.Encoding.UTF8,
+                };
+                string data = Launch.NewFolder();
+                info.Environment["UNITY_DATA_PATH"] = info.Environment["UNITY_PERSISTENT_PATH"] = data;
+                info.Environment["UNITY_DEVICE_ID"] = "second-copy";
+                process = Process.Start(info);
+                process.OutputDataReceived += (sender, e) => { if (e.Data != null) lines.Add(e.Data); };
+                process.BeginOutputReadLine();
+            }
+
+            public void Do(string command)
+            {
+                process.StandardInput.WriteLine(command);
+            }
+
+            /// <summary>What `show` prints once the commands before it have run; this copy's frames go on meanwhile.</summary>
+            public string Show()
+            {
+                Do("show");
+                Do("wait 0");
+                var shown = new System.Text.StringBuilder();
+                string line = null;
+                Assert.True(Until(() => lines.TryTake(out line) && (line == "> wait 0" || shown.AppendLine(line) == null), 20));
+                return shown.ToString();
+            }
+
+            public bool Shows(string text, double seconds)
+            {
+                return Until(() => Show().Contains(text), seconds);
+            }
+
             public void Dispose()
             {
                 process.Kill();

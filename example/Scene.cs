@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using GameClient;
 using PelveLor;
 using UI;
@@ -30,10 +29,6 @@ namespace Example
 		public static Scene Build()
 		{
 			var s = new Scene();
-			// A launch starts with a new process's statics: ResPathManager's folder map, filled once per
-			// process, is empty, and the video-ad plug-in has no listeners yet.
-			((System.Collections.IDictionary)typeof(ResPathManager).GetField("s_upgradeResDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-			foreach (var f in typeof(Vungle).GetFields(BindingFlags.NonPublic | BindingFlags.Static)) f.SetValue(null, null);
 			BuildPrefabs();
 			s.mgUpdate = Root("MGUpdate", typeof(UIPreLoadManager), typeof(UpdateManager), typeof(CheckAdsController), typeof(CheckUpdate), typeof(MGUpdate));
 			s.mgUpdate.GetComponent<MGUpdate>().gamekey = new GameKey();
@@ -659,14 +654,6 @@ namespace Example
 			yield return t.gameObject;
 			for (int i = 0; i < t.childCount; i++)
 				foreach (var go in Tree(t.GetChild(i))) yield return go;
-		}
-
-		/// <summary>Taps an active object found as Find finds it (the test helper).</summary>
-		public void Tap(string nameOrPath)
-		{
-			var go = Find(nameOrPath);
-			if (go == null) throw new InvalidOperationException("No active object " + nameOrPath);
-			EngineHost.Tap(go);
 		}
 
 		/// <summary>

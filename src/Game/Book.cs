@@ -2,8 +2,6 @@ namespace Game
 {
     public partial class Book
     {
-        public const string START_FEN = "rnbakabnr/9/1c5c1/p1p1p1p1p/9/9/P1P1P1P1P/1C5C1/9/RNBAKABNR w - - 0 1";
-
         /// <summary>
         /// 开局库：每行前一项是从开局走过的着法，后一项是可选的应着，着法写法与残局棋谱相同
         /// ("77-47"：第7路第7行到第4路第7行)。

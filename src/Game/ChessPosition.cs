@@ -584,7 +584,7 @@ namespace Game
                 ChessPosition pos = new ChessPosition();
                 for (int i = 0; i < Book.data.GetLength(0); i++)
                 {
-                    pos.ParseFen(Book.START_FEN);
+                    pos.ParseFen(GameClient.ClientData.GameFEN);
                     foreach (string value in Book.data[i, 0].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                     {
                         pos.makeMove(CChess.ConvertMV(value));

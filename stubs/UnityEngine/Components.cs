@@ -67,7 +67,6 @@ namespace UnityEngine
 			foreach (var co in Engine.coroutines.ToArray())
 				if (co.owner == this && co.root == routine) co.Stop();
 		}
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
 	}
 

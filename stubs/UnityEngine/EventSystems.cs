@@ -19,6 +19,5 @@ namespace UnityEngine.EventSystems
 	{
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 		public Vector2 position { get; set; }
-		public GameObject pointerPress { get; set; }
 	}
 }

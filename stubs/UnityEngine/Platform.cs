@@ -140,11 +140,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static bool HasKey(string key) { lock (gate) return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key)
-		{
-			lock (gate) Prefs.Remove(key);
-			Save();
-		}
 		public static void DeleteAll()
 		{
 			lock (gate) Prefs.Clear();
@@ -186,7 +181,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// The request runs in the background from the constructor: a GET (a POST with a form), or a file
-	/// read for file:// URLs. isDone turns true when it ends; error is null on success.
+	/// read for file:// URLs. A coroutine that yields it waits until it ends; error is null on success.
 	/// </summary>
 	public sealed class WWW : IDisposable, IEngineWait
 	{
@@ -204,7 +199,6 @@ namespace UnityEngine
 		}
 
 		public string url { get; private set; }
-		public bool isDone { get { return task.IsCompleted; } }
 		bool IEngineWait.Done { get { return task.IsCompleted; } }
 		public float progress { get { return task.IsCompleted ? 1f : 0f; } }
 		public string error { get { return task.IsCompleted ? m_error : null; } }

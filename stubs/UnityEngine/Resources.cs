@@ -151,7 +151,6 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction, IEngineWait
 	{
-		public bool isDone { get { return Done; } }
 		public float progress { get { return Done ? 1f : 0f; } }
 		internal virtual bool Done { get { return true; } }
 		bool IEngineWait.Done { get { return Done; } }

@@ -80,7 +80,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A click at that local point of the object: Input.mousePosition is set to its world position plus
-		/// the point, its IPointerClickHandler components run, then an interactable Button's onClick.
+		/// the point, and its enabled IPointerClickHandler components run.
 		/// </summary>
 		public static void Tap(GameObject go, Vector2 localPoint)
 		{
@@ -88,12 +88,10 @@ namespace UnityEngine
 			Input.mousePosition = new Vector3(p.x + localPoint.x, p.y + localPoint.y, 0);
 			Input.Click();
 			if (!go.activeInHierarchy) { Debug.LogWarning("Tap on inactive object " + go.name); return; }
-			var data = new PointerEventData(null) { position = Input.mousePosition, pointerPress = go };
+			var data = new PointerEventData(null) { position = Input.mousePosition };
 			// The enabled handlers are gathered before any runs, as Unity does.
 			foreach (var h in System.Array.FindAll(go.GetComponents<IPointerClickHandler>(), Enabled))
 				Guard(() => h.OnPointerClick(data));
-			var button = go.GetComponent<UI.Button>();
-			if (button != null && button.IsInteractable() && button.isActiveAndEnabled) Guard(button.onClick.Invoke);
 		}
 
 		/// <summary>An exception in a handler is logged and the rest go on, as in Unity.</summary>

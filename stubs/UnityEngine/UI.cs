@@ -1,23 +1,6 @@
-// Engine stand-in (UnityEngine.UI and UnityEngine.Events): the UI components hold what is set; there
-// is no renderer or layout pass. A Button's onClick fires on EngineHost.Tap.
-using System;
-using System.Collections.Generic;
+// Engine stand-in (UnityEngine.UI): the UI components hold what is set; there is no renderer or layout
+// pass.
 using UnityEngine.EventSystems;
-
-namespace UnityEngine.Events
-{
-	public delegate void UnityAction();
-
-	public class UnityEvent
-	{
-		readonly List<UnityAction> listeners = new List<UnityAction>();
-		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void Invoke()
-		{
-			foreach (var l in listeners.ToArray()) l();
-		}
-	}
-}
 
 namespace UnityEngine.UI
 {
@@ -55,25 +38,9 @@ namespace UnityEngine.UI
 	{
 		bool m_interactable = true;
 		public bool interactable { get { return m_interactable; } set { m_interactable = value; } }
-		/// <summary>interactable, and no CanvasGroup above forbids it.</summary>
-		public virtual bool IsInteractable()
-		{
-			if (!m_interactable) return false;
-			for (var t = transform; t != null; t = t.parent)
-			{
-				var g = t.GetComponent<CanvasGroup>();
-				if (g != null && !g.interactable) return false;
-			}
-			return true;
-		}
 	}
 
-	public class Button : Selectable
-	{
-		public class ButtonClickedEvent : Events.UnityEvent { }
-		ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-	}
+	public class Button : Selectable { }
 
 	public class Slider : Selectable
 	{

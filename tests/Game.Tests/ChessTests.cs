@@ -9,7 +9,7 @@ namespace Game.Tests
 {
     public class ChessTests
     {
-        const string START = "rnbakabnr/9/1c5c1/p1p1p1p1p/9/9/P1P1P1P1P/1C5C1/9/RNBAKABNR w - - 0 1";
+        const string START = GameClient.ClientData.GameFEN;
 
         static ChessPosition Load(string fen)
         {

@@ -40,17 +40,6 @@ namespace Game.Tests
 
         string RewardTip { get { return scene.Find("RewardTip/RewardText").GetComponent<Text>().text; } }
 
-        /// <summary>Runs the action with the console captured, and returns what it printed.</summary>
-        static string Printed(Action action)
-        {
-            var old = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try { action(); }
-            finally { Console.SetOut(old); }
-            return output.ToString();
-        }
-
         static int Count(string text, string part) { return text.Split(part).Length - 1; }
 
         [Fact]
@@ -77,7 +66,7 @@ namespace Game.Tests
             Start();
             Tap("BtnSingleGame");
             Tap("BtnPlayerToAi");
-            string[] pauses = Enumerable.Range(0, 4).Select(i => Printed(() => { Tap("BtnPause"); Tap("BtnResume"); })).ToArray();
+            string[] pauses = Enumerable.Range(0, 4).Select(i => Launch.Printed(() => { Tap("BtnPause"); Tap("BtnResume"); })).ToArray();
             Assert.Equal(new[] { 0, 1, 0, 1 }, pauses.Select(p => Count(p, "interstitial ca-app-pub-XXXXXXXXXXXXXXXX/INTERSTITIAL_UNIT_ID shown")));
             Assert.True(pauses[1].IndexOf("Audio: music Music_Game") > pauses[1].IndexOf("shown and closed"));
         }
@@ -137,6 +126,27 @@ namespace Game.Tests
             }
             Assert.Equal(15000, Client.ModPlayer.CoinNum);
             Assert.True(Client.ModGame.HasRate);
+        }
+
+        [Fact]
+        public void J14_GameOverShareHandsTheCapturedScreenFileToTheShareCall()
+        {
+            Start();
+            Tap("BtnSingleGame");
+            Tap("BtnPlayerToAi");
+            MainUIController.Instance.Show(DialogType.GameOver);
+            EngineHost.Run(0.6f);
+            string shared = Launch.Printed(() => Tap("BtnOverShare"));
+            Assert.Contains("Java com.cyvezo.Plugin.CommonUtil.ShowShare(" + Client.ModPlugin.SocialPlugin.GetShareText() + ", " + Application.persistentDataPath + "/gameUI.png)", shared);
+        }
+
+        [Fact]
+        public void J15_FeedbackOpensTheFeedbackAgentAndTheClickReachesAnalytics()
+        {
+            Start();
+            string printed = Launch.Printed(() => Tap("BtnFeedbook"));
+            Assert.Contains("Java com.umeng.fb.FeedbackAgent.startFeedbackActivity()", printed);
+            Assert.Contains("Java com.cyvezo.Plugin.AnalyticsManager.OnEventCount(" + AnalyticsEventId.Btn_FeedBook + ")", printed);
         }
     }
 }

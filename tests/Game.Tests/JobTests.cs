@@ -85,10 +85,16 @@ namespace Game.Tests
             // A position where red mates in one: the rook on i0 goes to i9.
             Client.ModGame.gameInfo.Fen = "3k5/R8/9/9/9/9/9/9/9/4K3R w - - 0 1";
             Tap("BtnRestart");
-            Move(8, 9, 8, 0);
-            Assert.True(EngineHost.RunUntil(() => MainUIController.Instance.CurrentDialogType == DialogType.GameOver, 3));
+            string reported = Launch.Printed(() =>
+            {
+                Move(8, 9, 8, 0);
+                Assert.True(EngineHost.RunUntil(() => MainUIController.Instance.CurrentDialogType == DialogType.GameOver, 3));
+            });
             Assert.Equal(10800, Client.ModPlayer.CoinNum);
             Assert.Equal("红方胜", Text(scene.Find("GameOverDialog/Title")));
+            // The first win reaches Game Center: the newcomer achievement is done, the win board counts it.
+            Assert.Contains("Native: Game Center achievement com_valletor_ccendgame_newcomer_achievement at 100.0%, finish 0", reported);
+            Assert.Contains("Native: Game Center score 1 to ccendgame_un_win_gamecenter", reported);
         }
 
         [Fact]

@@ -10,7 +10,7 @@ namespace TorleLia.Data.Json
     {
         internal readonly List<JToken> items = new List<JToken>();
 
-        internal JArray() : base(JType.Array)
+        internal JArray()
         {
         }
 

@@ -9,7 +9,7 @@ namespace TorleLia.Data.Json
     {
         internal readonly Dictionary<string, JToken> items = new Dictionary<string, JToken>();
 
-        internal JObject() : base(JType.Object)
+        internal JObject()
         {
         }
 
@@ -18,7 +18,7 @@ namespace TorleLia.Data.Json
             get
             {
                 JToken token;
-                return items.TryGetValue(key, out token) ? token : new JToken(JType.None);
+                return items.TryGetValue(key, out token) ? token : new JToken();
             }
         }
 

@@ -5,27 +5,15 @@ namespace TorleLia.Data.Json
 {
     /// <summary>
     /// JSON值；JObject/JArray之外的值（字符串、数字、布尔、null）都是JToken。
-    /// JObject取不存在的键时返回JType.None的JToken，而不是null，Opt*对它返回默认值。
+    /// JObject取不存在的键时返回没有值的JToken，而不是null，Opt*对它返回默认值。
     /// </summary>
     public class JToken
     {
-        private readonly JType type;
         private readonly object value;
 
-        internal JToken(JType type, object value = null)
+        internal JToken(object value = null)
         {
-            this.type = type;
             this.value = value;
-        }
-
-        public JType Type
-        {
-            get { return type; }
-        }
-
-        internal object Value
-        {
-            get { return value; }
         }
 
         public string AsString()
@@ -56,13 +44,6 @@ namespace TorleLia.Data.Json
         public string OptString()
         {
             return value == null ? null : AsString();
-        }
-
-        public override string ToString()
-        {
-            var writer = new JsonWriter();
-            writer.Write(this);
-            return writer.ToString();
         }
     }
 }

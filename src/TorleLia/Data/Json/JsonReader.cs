@@ -35,14 +35,14 @@ namespace TorleLia.Data.Json
                     }
                     return array;
                 case JsonValueKind.String:
-                    return new JToken(JType.String, element.GetString());
+                    return new JToken(element.GetString());
                 case JsonValueKind.Number:
-                    return new JToken(JType.Number, element.GetDouble());
+                    return new JToken(element.GetDouble());
                 case JsonValueKind.True:
                 case JsonValueKind.False:
-                    return new JToken(JType.Bool, element.GetBoolean());
+                    return new JToken(element.GetBoolean());
                 default:
-                    return new JToken(JType.Null);
+                    return new JToken();
             }
         }
     }

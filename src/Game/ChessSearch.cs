@@ -106,6 +106,7 @@ namespace Game
                 return -10000;
             }
             mv = (int)hash.mv;
+            int vl = hash.vl;
             bool mate = false;
             // Mate scores are stored relative to the node and turned back into root-relative
             // scores here. For example, 9990 recorded at distance 4 is stored as 9994, and probed
@@ -117,7 +118,7 @@ namespace Game
                 {
                     return -10000;
                 }
-                hash.vl -= pos.distance;
+                vl -= pos.distance;
                 mate = true;
             }
             else if (hash.vl < -9800)
@@ -126,7 +127,7 @@ namespace Game
                 {
                     return -10000;
                 }
-                hash.vl += pos.distance;
+                vl += pos.distance;
                 mate = true;
             }
             else if (hash.vl == pos.drawValue())
@@ -142,13 +143,13 @@ namespace Game
             // A bound entry only counts when it already settles the window.
             if (hash.flag == HASH_BETA)
             {
-                return hash.vl >= vlBeta ? hash.vl : -10000;
+                return vl >= vlBeta ? vl : -10000;
             }
             else if (hash.flag == HASH_ALPHA)
             {
-                return hash.vl <= vlAlpha ? hash.vl : -10000;
+                return vl <= vlAlpha ? vl : -10000;
             }
-            return hash.vl;
+            return vl;
         }
 
         /// <summary>
@@ -166,8 +167,6 @@ namespace Game
             {
                 return;
             }
-            hash.flag = flag;
-            hash.depth = depth;
             if (vl > 9800)
             {
                 // A score in the 9801..9900 band with no best move is not stored.
@@ -193,6 +192,8 @@ namespace Game
             {
                 hash.vl = vl;
             }
+            hash.flag = flag;
+            hash.depth = depth;
             hash.mv = mv;
             hash.zobristLock = pos.zobristLock;
         }

@@ -67,6 +67,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HashEntryReadsTheSameMateScoreEachProbeAndKeepsItOverAnUnstoredDraw()
+        {
+            var pos = Load("3k5/R7R/9/9/9/9/9/9/9/4K4 w");
+            var search = new ChessSearch(pos, 16);
+            search.searchMain(1, 100);
+            Assert.True(pos.makeMove(Mv("01-02")));
+            int mv = 0;
+            search.recordHash(ChessSearch.HASH_PV, 9990, 10, 0);
+            Assert.Equal(9990, search.probeHash(-10000, 10000, 10, ref mv));
+            Assert.Equal(9990, search.probeHash(-10000, 10000, 10, ref mv));
+            search.recordHash(ChessSearch.HASH_BETA, pos.drawValue(), 20, 0);
+            Assert.Equal(9990, search.probeHash(-10000, 10000, 10, ref mv));
+        }
+
+        [Fact]
         public void PieceRules()
         {
             var pos = Load(START);

@@ -19,9 +19,9 @@ namespace GameClient
         {
             json = _json;
             callBack = _callback;
-            if (json != null)
+            if (json != null && json.ContainsKey(ServerInfoData.MSGINDEX))
             {
-                // Throws if msgIndex is missing or not numeric.
+                // Throws if msgIndex is not numeric.
                 index = _System.Convert.ToInt32(json[ServerInfoData.MSGINDEX]);
             }
             else
@@ -70,7 +70,7 @@ namespace GameClient
             ClientEvent _event = new ClientEvent(msg, callBack);
             // A message with no index, or one already passed, goes to failCallBack and is never
             // queued.
-            if (_event.index == -1 || _event.index < _index)
+            if (_event.index == -1 || _event.index < _index || eventList.Exists(e => e.index == _event.index))
             {
                 Debug.LogError("服务器返回错误");
                 if (failCallBack != null)

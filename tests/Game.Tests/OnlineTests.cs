@@ -197,6 +197,16 @@ namespace Game.Tests
             queue.PushEvent(Msg(1), m => ran.Add(-1));
             Assert.NotNull(failed);
             Assert.Equal(3, ran.Count);
+
+            // A reply with no msgIndex fails; a second 4 while 3 is missing fails and does not stall 5.
+            failed = null;
+            queue.PushEvent(new JsonObject(), m => ran.Add(-1));
+            Assert.NotNull(failed);
+            queue.PushEvent(Msg(4), m => ran.Add(4));
+            queue.PushEvent(Msg(4), m => ran.Add(-1));
+            queue.PushEvent(Msg(3), m => ran.Add(3));
+            queue.PushEvent(Msg(5), m => ran.Add(5));
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, ran);
         }
 
         [Fact]

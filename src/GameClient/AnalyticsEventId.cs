@@ -65,8 +65,8 @@ namespace GameClient
         public static string EG_UnlockChapter6 = "EG_UnlockChapter6";
         public static string EG_UnlockChapter7 = "EG_UnlockChapter7";
         public static string EG_UnlockChapter8 = "EG_UnlockChapter8";
-        public static string EG_FinishChapter1 = "EG_FinishChapter";
-        public static string EG_FinishChapter = "EG_FinishChapter1";
+        public static string EG_FinishChapter1 = "EG_FinishChapter1";
+        public static string EG_FinishChapter = "EG_FinishChapter";
         public static string EG_FinishChapter2 = "EG_FinishChapter2";
         public static string EG_FinishChapter3 = "EG_FinishChapter3";
         public static string EG_FinishChapter4 = "EG_FinishChapter4";

@@ -100,7 +100,7 @@ namespace GameClient
 		{
             using (AndroidJavaClass jcls = new AndroidJavaClass("com.cyvezo.Plugin.AnalyticsManager"))
             {
-				jcls.CallStatic("OnPurchase",itemId,1,count);
+				jcls.CallStatic("OnUse",itemId,count);
             }
 		}	
 

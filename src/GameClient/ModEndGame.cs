@@ -322,7 +322,7 @@ namespace GameClient
 		
 		public void CheckChapterFinish(int index)
 		{
-			if(endingDataList[index].statu != EndingItemStatu.Ending_UnLock)
+			if(endingDataList[index].statu != EndingItemStatu.Ending_Finish)
 			{
 				return;
 			}

@@ -172,6 +172,8 @@ namespace Game.Tests
             Assert.Equal(13500, Client.ModPlayer.CoinNum);
             Assert.Equal(5, Client.ModEndGame.UnlockCount);
             Assert.Equal(EndingItemStatu.Ending_UnLock, Client.ModEndGame.GetEndGameIndexStatu(5));
+            for (int i = 1; i < 50; i++) Client.ModEndGame.SetEndGameIndexStatu(i, EndingItemStatu.Ending_Finish);
+            Assert.Contains("OnEventCount(EG_FinishChapter1)", Launch.Printed(() => Client.ModEndGame.CheckChapterFinish(0)));
         }
 
         [Fact]
@@ -181,7 +183,7 @@ namespace Game.Tests
             Tap("BtnEndGame");
             TapItem<EndGameItem>(e => e.itemIndex == 0);
             Tap("BtnManual");
-            Tap("BtnUnlockManualOk");
+            Assert.Contains("AnalyticsManager.OnUse(Use_UnlockManual, 3000)", Launch.Printed(() => Tap("BtnUnlockManualOk")));
             Assert.Equal(7000, Client.ModPlayer.CoinNum);
             int last = Client.ModEndGame.levelInfo.moveList.Count - 1;
             var replay = ManualBoardManager.instance;

@@ -2,7 +2,7 @@ using System;
 
 public static class DateTimeExt
 {
-    private static DateTime BaseDataTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+    private static DateTime BaseDataTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
     /// <summary>
 
@@ -12,7 +12,7 @@ public static class DateTimeExt
 
     public static DateTime ToDateTime(this long timeStamp)
     {
-        return BaseDataTime.AddSeconds(timeStamp);
+        return BaseDataTime.AddSeconds(timeStamp).ToLocalTime();
     }
 
     /// <summary>
@@ -23,7 +23,7 @@ public static class DateTimeExt
 
     public static long ToTimeStamp(this DateTime dateTime)
     {
-        TimeSpan ts = dateTime - BaseDataTime;
+        TimeSpan ts = dateTime.ToUniversalTime() - BaseDataTime;
         return (long)ts.TotalSeconds;
     }
 

@@ -38,7 +38,9 @@ public class MannalTools : MonoBehaviour {
             Dictionary<int, int> targetDic = ParseConfigText(File.ReadAllText(commonPath + i + "/" + InfoPath));
             foreach (int key in targetDic.Keys)
             {
-                if (targetDic[key] > 0 && sourceDic[key] > targetDic[key] || sourceDic[key] == 0)
+                int source;
+                sourceDic.TryGetValue(key, out source);
+                if (targetDic[key] > 0 && source > targetDic[key] || source == 0)
                 {
                     string filePath = commonPath + i + "/" + string.Format(QipuPath, (key + 1).ToString("000"));
                     if (File.Exists(filePath))
@@ -76,7 +78,7 @@ public class MannalTools : MonoBehaviour {
     {
         if (text == null || text == string.Empty)
         {
-            return null;
+            return new Dictionary<int, int>();
         }
 
         Dictionary<int, int> dic = new Dictionary<int, int>();

@@ -111,7 +111,7 @@ namespace GameClient
 			
 		}
 		
-		void OnDestory()
+		void OnDestroy()
 		{
 			if(jo == null)
 			{

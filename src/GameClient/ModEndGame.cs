@@ -396,9 +396,8 @@ namespace GameClient
 		public void ResetEndGame()
 		{
 			
-			// Starts at 1 and stops before UnlockCount, so puzzle 0 is reopened just below and the
-			// last unlocked puzzle keeps its status.
-			for(int i = 1;i < UnlockCount;i++)
+			// Starts at 1 and goes up to UnlockCount, so puzzle 0 is reopened just below.
+			for(int i = 1;i <= UnlockCount;i++)
 			{
 				SetEndGameIndexStatu(i,EndingItemStatu.Ending_Lock);
 			}

@@ -7,6 +7,8 @@ namespace GameClient
     /// </summary>
 	public class RemotePlayer : PlayerInfo
 	{
+		public string REMOTE_PLAYER_NICKNAME = "remoteNickName";
+
 		public RemotePlayer()
 		{}
 
@@ -17,16 +19,16 @@ namespace GameClient
         }
 
         /// <summary>
-        /// On first use the default name is saved under LOCAL_PLAYER_NICKNAME, so later runs read
+        /// On first use the default name is saved under REMOTE_PLAYER_NICKNAME, so later runs read
         /// it back.
         /// </summary>
         private void initNickName()
         {
-            string temp = CommonUtil.GetString(LOCAL_PLAYER_NICKNAME, string.Empty);
+            string temp = CommonUtil.GetString(REMOTE_PLAYER_NICKNAME, string.Empty);
             if (string.IsNullOrEmpty(temp))
             {
                 temp = "罗小黑";
-                CommonUtil.SetString(LOCAL_PLAYER_NICKNAME, temp);
+                CommonUtil.SetString(REMOTE_PLAYER_NICKNAME, temp);
             }
             NickName = temp;
         }

@@ -180,7 +180,7 @@ namespace GameClient
             }
             else
             {
-                client.disconnect();
+                stop();
                 Loom.DispatchToMainThread(() =>
                 {
                     UI.OnlineGame.instance.FailLogin();
@@ -210,7 +210,7 @@ namespace GameClient
             }
             else
             {
-                client.disconnect();
+                stop();
                 Loom.DispatchToMainThread(() =>
                 {
                     UI.OnlineGame.instance.FailLogin();
@@ -244,7 +244,7 @@ namespace GameClient
             }
             else
             {
-                client.disconnect();
+                stop();
                 Loom.DispatchToMainThread(() =>
                 {
                     UI.OnlineGame.instance.FailLogin();

@@ -220,6 +220,11 @@ namespace Update
 			{
 				ClearPersistentFolder();
 			}
+			loaded = true;
+			if(onLoaded != null)
+			{
+				onLoaded();
+			}
 		}
 		
 		private static void OnPersistentConfigLoaded(string str)

@@ -59,9 +59,9 @@ namespace Update
                     outstr[2] = 0x00;
                 }
                 outMessage.Add(outstr[0]);
-                if (outstr[1] != 0x00)
+                if (instr[2] != 0x40)
                     outMessage.Add(outstr[1]);
-                if (outstr[2] != 0x00)
+                if (instr[3] != 0x40)
                     outMessage.Add(outstr[2]);
             }
             byte[] outbyte = (byte[])outMessage.ToArray(Type.GetType("System.Byte"));
@@ -130,7 +130,7 @@ namespace Update
                     return string.Empty;
                 }
 
-                FileStream file = new FileStream(fileName, FileMode.Open);
+                FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 MD5 md5 = new MD5CryptoServiceProvider();
                 byte[] retVal = md5.ComputeHash(file);
                 file.Close();

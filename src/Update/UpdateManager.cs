@@ -71,6 +71,7 @@ namespace Update
 					dUResources.updateManager = this;
 					dUResources.fileName = Path.GetFileName (versionMainInfo.url);
 					failedLoad = () => {
+						FailUpdate ();
 					};
 					StartCoroutine (CoroutineWWW ("http://" + GameClient.Client.Instance.Host + versionMainInfo.url, dUResources.GetDownLoadResourceByte));
 				} else {
@@ -161,6 +162,7 @@ namespace Update
                 catch (Exception)
                 {
 					updateManager.FailUpdate ();
+					return;
 				}
 
 				if (fileName.IndexOf (".zip") > 0) {

@@ -200,7 +200,7 @@ namespace Update
 						{
 							File.Delete(strFileFullPath);
 						}
-						FileStream streamWriter = File.Create(strFileFullPath);
+						using FileStream streamWriter = File.Create(strFileFullPath);
 						int sizeBuffer = 2048;
 						byte[] data = new byte[sizeBuffer];
 						while (true)

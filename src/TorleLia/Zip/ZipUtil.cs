@@ -122,7 +122,15 @@ namespace TorleLia.Zip
         {
             // The opened stream goes to the stream overload, whose ZipInputStream closes it on
             // disposal.
-            return UnZip(File.OpenRead(zipFile), outPutDir, password);
+            try
+            {
+                return UnZip(File.OpenRead(zipFile), outPutDir, password);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                return null;
+            }
         }
         /**
 		 * 解压流

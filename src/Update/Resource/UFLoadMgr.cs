@@ -97,6 +97,7 @@ namespace Update.Resource
                 if (m_retryCount > 0)
                 {
                     m_retryCount--;
+                    SafeReleaseWWW();
                     StartLoad();
                 }
                 else

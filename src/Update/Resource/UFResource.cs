@@ -74,6 +74,11 @@ namespace Update.Resource
             m_ufResourceConf = null;
             m_ufResourcePool = null;
             m_ufRequestUrl = null;
+            if (m_resRoot != null)
+            {
+                Object.Destroy(m_resRoot);
+            }
+            m_resRoot = null;
             s_bInit = false;
         }
 
@@ -233,21 +238,37 @@ namespace Update.Resource
         /// </summary>
         internal static IEnumerator OnReqABResourcesAsync(TJResObjectType type, string url, string objName, Action<Object> onDone, Delegate onDownloading, Delegate onFailed)
         {
-            // A cached object is returned at once without loading again.
+            // A cached object is returned without loading again, once its first load has ended.
             string key = UFResourceObject.GenerateKey(type, objName);
             UFResourceObject resourceObject = UFResObjPool.GetResourceObject(key);
             if (resourceObject != null)
             {
+                while (resourceObject.Status == Status.Loading)
+                {
+                    yield return null;
+                }
                 onDone(resourceObject.UnityObject);
                 yield break;
             }
             resourceObject = new UFResourceObject(type, objName, true);
+            resourceObject.Status = Status.Loading;
             UFResObjPool.AddResourceObject(resourceObject);
             // url must be a local file path; the prefix turns it into a file URL.
             WWW www = new WWW("file:///" + url);
             yield return www;
             AssetBundleCreateRequest abReq = AssetBundle.LoadFromMemoryAsync(www.bytes);
             yield return abReq;
+            // A missing file or an unreadable bundle fails the load and frees the key for a new one.
+            if (!string.IsNullOrEmpty(www.error) || abReq.assetBundle == null)
+            {
+                resourceObject.Status = Status.Invalid;
+                UFResObjPool.RemoveUnUsedResObj(key);
+                if (onFailed != null)
+                {
+                    onFailed.Method.Invoke(onFailed.Target, new object[0]);
+                }
+                yield break;
+            }
             Object loadObj = null;
             // Tries the asset as a GameObject first, then by name with any type.
             loadObj = abReq.assetBundle.LoadAsset(objName, typeof(GameObject));
@@ -255,8 +276,18 @@ namespace Update.Resource
             {
                 loadObj = abReq.assetBundle.LoadAsset(objName);
             }
+            // The loaded asset stays; the bundle is unloaded so its file can be loaded again.
+            abReq.assetBundle.Unload(false);
             resourceObject.UnityObject = loadObj;
-            UFResObjPool.AddResourceObjectToInstanceMap(resourceObject, loadObj);
+            if (loadObj != null)
+            {
+                UFResObjPool.AddResourceObjectToInstanceMap(resourceObject, loadObj);
+            }
+            else
+            {
+                resourceObject.Status = Status.Invalid;
+            }
+            onDone(loadObj);
         }
 
         private static IEnumerator LoadAsync(string path, Action<Object> onDone)
@@ -279,12 +310,15 @@ namespace Update.Resource
             // Returns the cached object as is, which may be null if its earlier load failed.
             if (resObj != null)
             {
+                resObj.InvokeCallback(callback);
                 return resObj.UnityObject;
             }
             resObj = new UFResourceObject(type, objName, false);
             UFResObjPool.AddResourceObject(resObj);
 
-            return LoadResFromResource(resObj, url, objName, onFailed);
+            Object obj = LoadResFromResource(resObj, url, objName, onFailed);
+            resObj.InvokeCallback(callback);
+            return obj;
         }
 
 		internal static Object OnResWWWResources(TJResObjectType type, string url, string objName,Delegate callback,Delegate onDownloading,Delegate onFailed)
@@ -317,8 +351,8 @@ namespace Update.Resource
 		internal static void OnLoadedResource(UFLoaderTask task)
         {
             UFResourceObject resObj = task.ResObj;
-            // Only Text and Download results are stored and reported here.
-            if (resObj.UFLoaderObjectType == TJResObjectType.Text)
+            // Download results keep the bytes; every other type keeps the text.
+            if (resObj.UFLoaderObjectType != TJResObjectType.Download)
             {
                 resObj.ResText = task.LoadedWWW.text;
                 resObj.Status = Status.Valid;
@@ -390,12 +424,17 @@ namespace Update.Resource
             if (obj != null)
             {
                 UFResObjPool.AddResourceObjectToInstanceMap(resourceObject, obj);
+                resourceObject.ResText = obj is TextAsset ? ((TextAsset)obj).text : null;
             }
             else
             {
                 // A failed load is kept in the pool as Invalid with a null object.
                 resourceObject.Status = Status.Invalid;
                 resourceObject.UnityObject = obj;
+                if (onFailed != null)
+                {
+                    onFailed.Method.Invoke(onFailed.Target, new object[0]);
+                }
             }
 
             return resourceObject.UnityObject;

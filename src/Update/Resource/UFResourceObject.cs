@@ -118,7 +118,7 @@ namespace Update.Resource
 
 			TJResObjectType type = UFLoaderObjectType;
 			object[] args = null;
-			if (type == TJResObjectType.Text)
+			if (type == TJResObjectType.Text || type == TJResObjectType.Script)
 			{
 				args = new object[] { m_resTxt };
 			}

@@ -1,13 +1,13 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class FitBackGround : MonoBehaviour
 {
-	Sprite bgImage;
+	Image bgImage;
 
 	void Awake()
 	{
-		// Sprite is an asset, not a component, so this lookup finds nothing.
-		bgImage = GetComponent<Sprite>();
+		bgImage = GetComponent<Image>();
 	}
 
 	// Use this for initialization

@@ -223,7 +223,10 @@ public class UIEffectGameSettingDialog : BaseEffect
                         }
                         else if (mode == UIAnimationMode.Close)
                         {
-                            tweMove.Rewind();
+                            if (lastType == _type)
+                            {
+                                tweMove.Rewind();
+                            }
                             tweMove.PlayBackwards();
                         }
                     }
@@ -240,7 +243,10 @@ public class UIEffectGameSettingDialog : BaseEffect
                         }
                         else if (mode == UIAnimationMode.Close)
                         {
-                            tweAlpha.Rewind();
+                            if (lastType == _type)
+                            {
+                                tweAlpha.Rewind();
+                            }
                             tweAlpha.PlayBackwards();
                         }
                     }

@@ -28,6 +28,7 @@ public class ChapterListScrollView : MonoBehaviour {
 
 	public void Show () {
 		gameObject.SetActive (true);
+		rt.DOKill ();
 		tweener = rt.DOSizeDelta (new Vector2 (rt.sizeDelta.x, 470), 0.5f).SetEase (Ease.OutCirc).OnComplete (
 			() => {
 				tweener.Kill (true);
@@ -48,6 +49,7 @@ public class ChapterListScrollView : MonoBehaviour {
 		if (rt == null) {
 			Debug.LogError ("rt = null");
 		}
+		rt.DOKill ();
 		tweener = rt.DOSizeDelta (new Vector2 (rt.sizeDelta.x, 0), 0.5f).SetEase (Ease.OutCirc).OnComplete (
 			() => {
 				tweener.Kill (true);

@@ -20,11 +20,11 @@ namespace UI
 
 		void Awake(){
 			showChat = null;
+			portraitImage = this.GetComponent<Image>();
 		}
 
 		// Use this for initialization
 		void Start () {
-			portraitImage = this.GetComponent<Image>();
 		}
 
 		public void SetPortraitImage(Sprite sprite){

@@ -395,9 +395,8 @@ namespace UI
                     timeBoard.ClearLocalPlayerStepTime();
                 }
                 AudioController.Instance.SetAudio(AudioName.Audio_TimeOut, AudioState.Play);
-                // The win effect is chosen only when the local player has timed out and plays red;
-                // every other timeout shows the lose effect.
-                EffectManager.instance.PlayEffect(Client.ModPlayer.localPlayer.TimeOut && Client.ModPlayer.localPlayer.ChessColor == ServerInfoData.REDCHESS ? EffectType.Win : EffectType.Lose);
+                // The side that ran out of time sees the lose effect, the other side the win effect.
+                EffectManager.instance.PlayEffect(Client.ModPlayer.localPlayer.TimeOut ? EffectType.Lose : EffectType.Win);
                 delay = 0.8f;
             }
             else if (resultReason == ServerInfoData.OVER_REASON_RUNAWAY)

@@ -22,6 +22,7 @@ namespace UI
 
         void Update()
         {
+            ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             ClickSelectHero = Physics.Raycast(ray, Mathf.Infinity, LayerMask.GetMask(new string[] { "11_SelectHero" }));
             if (Input.GetMouseButtonUp(0))
             {

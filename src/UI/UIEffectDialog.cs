@@ -215,7 +215,10 @@ namespace UI
                             }
                             else if (mode == UIAnimationMode.Close)
                             {
-                                tweScale.Rewind(true);
+                                if (lastType == type)
+                                {
+                                    tweScale.Rewind(true);
+                                }
                                 tweScale.PlayBackwards();
                             }
                         }
@@ -232,7 +235,10 @@ namespace UI
                             }
                             else if (mode == UIAnimationMode.Close)
                             {
-                                tweAlpha.Rewind(true);
+                                if (lastType == type)
+                                {
+                                    tweAlpha.Rewind(true);
+                                }
                                 tweAlpha.PlayBackwards();
                             }
                         }

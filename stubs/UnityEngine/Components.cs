@@ -176,6 +176,8 @@ namespace UnityEngine
 		/// <summary>World units are screen pixels here: the viewport is the screen scaled to 0..1.</summary>
 		public Vector3 WorldToViewportPoint(Vector3 position) { return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z); }
 		public Vector3 ViewportToWorldPoint(Vector3 position) { return new Vector3(position.x * Screen.width, position.y * Screen.height, position.z); }
+		/// <summary>The ray from that screen point straight into the screen.</summary>
+		public Ray ScreenPointToRay(Vector3 position) { return new Ray { origin = position, direction = new Vector3(0, 0, 1) }; }
 	}
 
 	public sealed class Canvas : Behaviour

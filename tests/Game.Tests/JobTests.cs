@@ -151,13 +151,21 @@ namespace Game.Tests
             Start();
             Tap("BtnEndGame");
             Tap("BtnChapter");
+            // Closed and opened again before the close ends, the chapter list stays open.
+            scene.Tap("BtnChapter");
+            EngineHost.Run(0.2f);
+            Tap("BtnChapter");
             TapItem<ChapterItem>(c => c.index == 0);
             Assert.Equal(0, Client.ModEndGame.SelectSection);
             TapItem<EndGameItem>(e => e.itemIndex == 0);
             var line = Client.ModEndGame.levelInfo.moveList;
+            // An undo takes back the first move and its answer; the line is then followed again from its start.
+            Move(line[1].value, answers: 1);
+            Tap("BtnUndo");
             for (int i = 1; i < line.Count; i += 2)
             {
                 Move(line[i].value, answers: i + 1 < line.Count ? 1 : 0);
+                Assert.True(EndGame.instance.InMannal);
                 if (i + 1 < line.Count) Assert.Equal(CChess.ConvertMV(line[i + 1].value), ChessBoardManager.instance.pos.mvList.Last());
             }
             Assert.True(EngineHost.RunUntil(() => MainUIController.Instance.CurrentDialogType == DialogType.GameOver, 3));

@@ -66,14 +66,7 @@ namespace Game.Tests
             {
                 try
                 {
-                    Tap(scene, "BtnOnline");
-                    Assert.True(Until(() => LoggedIn(scene), 10));
-                    Assert.True(other.Shows("BtnOnline: 联网对战", 20));
-                    other.Do("tap BtnOnline");
-                    Assert.True(other.Shows("BtnOnlineStart", 10));
-                    other.Do("tap BtnOnlineStart");
-                    Tap(scene, "BtnOnlineStart");
-                    Assert.True(Until(() => OnlineGame.instance.IsGameStarted, 10));
+                    StartGameWith(scene, other);
                     Assert.False(OnlineGame.instance.IsPlayWithSelf);
 
                     // Each side plays its own moves from its own side of the board until this side has made two.
@@ -134,6 +127,51 @@ namespace Game.Tests
                     ServerManager.Instance.stop();
                 }
             }
+        }
+
+        [Fact]
+        public void WhenRedRunsOutOfTimeRedSeesTheLoseEffectAndBlackTheWinEffect()
+        {
+            Scene scene = StartScene();
+            using (StartServer(" --step-time 3"))
+            using (var other = new Copy())
+            {
+                try
+                {
+                    StartGameWith(scene, other);
+                    // Red moves first and does not move.
+                    Assert.True(Until(() => MainUIController.Instance.CurrentDialogType == DialogType.OnlineGameOver, 15));
+                    bool red = Client.ModPlayer.localPlayer.ChessColor == ServerInfoData.REDCHESS;
+                    Assert.Equal(new[] { red ? "Lose" : "Win" }, EffectManager.instance.effectDic.Keys);
+                }
+                finally
+                {
+                    ServerManager.Instance.stop();
+                }
+            }
+        }
+
+        [Fact]
+        public void APlayerBadgeTakesItsPortraitBeforeItsFirstFrame()
+        {
+            StartScene();
+            GamePlayerInfo badge = new GameObject("LocalPlayer", typeof(UnityEngine.UI.Image)).AddComponent<GamePlayerInfo>();
+            Sprite portrait = AtlasManager.GetSprite("Atlas_Menu", "1");
+            badge.SetPortraitImage(portrait);
+            Assert.Same(portrait, badge.GetComponent<UnityEngine.UI.Image>().sprite);
+        }
+
+        /// <summary>Both copies log in and ask for a match, and the game against the other copy starts.</summary>
+        static void StartGameWith(Scene scene, Copy other)
+        {
+            Tap(scene, "BtnOnline");
+            Assert.True(Until(() => LoggedIn(scene), 10));
+            Assert.True(other.Shows("BtnOnline: 联网对战", 20));
+            other.Do("tap BtnOnline");
+            Assert.True(other.Shows("BtnOnlineStart", 10));
+            other.Do("tap BtnOnlineStart");
+            Tap(scene, "BtnOnlineStart");
+            Assert.True(Until(() => OnlineGame.instance.IsGameStarted, 10));
         }
 
         static readonly int[][] OwnMoves = { new[] { 7, 7, 4, 7 }, new[] { 7, 9, 6, 7 }, new[] { 1, 9, 2, 7 } };
@@ -352,9 +390,9 @@ namespace Game.Tests
             }
         }
 
-        static Server StartServer()
+        static Server StartServer(string options = "")
         {
-            var info = new ProcessStartInfo("dotnet", "\"" + ServerDll.Value + "\" --gate-port " + Client.Instance.Port + " --connector-port 0 --http-port " + FreePort())
+            var info = new ProcessStartInfo("dotnet", "\"" + ServerDll.Value + "\" --gate-port " + Client.Instance.Port + " --connector-port 0 --http-port " + FreePort() + options)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

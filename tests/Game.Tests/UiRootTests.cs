@@ -58,6 +58,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DialogWithOnlyACloseAnimationPlaysItBeforeHiding()
+        {
+            MainUIController ui = NewRoot();
+            DOTween.defaultAutoKill = false;
+            GameObject template = new GameObject("GameSettingDialog", typeof(RectTransform), typeof(CanvasGroup));
+            template.SetActive(false);
+            UIEffectGameSettingDialog effect = template.AddComponent<UIEffectGameSettingDialog>();
+            effect.rt = template.GetComponent<RectTransform>();
+            effect.mode = BaseEffect.UIAnimationMode.Close;
+            EngineHost.RegisterPrefab("GameSettingDialog", template);
+            Prefab("DialogBlackBG").AddComponent<DialogBlackBG>();
+
+            Tap<CommonUIButton>(b => { b.uiType = UIType.Dialog; b.dialog = DialogType.GameSetting; });
+            EngineHost.Run(1);
+            GameObject dialog = GameObject.Find("GameSettingDialog");
+            Tap<CommonBackButton>(b => b.type = BackButtonType.CloseDialog);
+            Assert.True(dialog.activeSelf);
+            EngineHost.Run(0.6f);
+            Assert.False(dialog.activeSelf);
+            DOTween.defaultAutoKill = true;
+        }
+
+        [Fact]
         public void TipFadesAndClosesItselfOrOnABackgroundTap()
         {
             NewRoot();
@@ -80,6 +103,11 @@ namespace Game.Tests
             tips.ShowTip(TipType.Reward);
             Tap<TipBackGround_Back>(b => { });
             Assert.False(tip.activeSelf);
+            // The closed tip's fade is stopped: it does not close the tip when shown again.
+            EngineHost.Run(1);
+            tips.ShowTip(TipType.Reward);
+            EngineHost.Run(1.5f);
+            Assert.True(tip.activeSelf);
         }
 
     }

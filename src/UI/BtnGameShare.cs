@@ -51,6 +51,7 @@ namespace UI
         public void ScreenCaptureGameUI()
         {
             GameClient.Client.ModAds.HideBanner();
+            File.Delete(Application.persistentDataPath + "/gameUI.png");
             Application.CaptureScreenshot("gameUI.png");
             StartCoroutine(RecoveryUI());
         }

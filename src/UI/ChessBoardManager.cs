@@ -588,10 +588,10 @@ namespace UI
                             : EffectType.BlackFireworks);
                         break;
                     case GAMESTATU.RESULT_LOSS:
-                        AudioController.Instance.SetAudio(AudioName.Audio_Win, AudioState.Play);
+                        AudioController.Instance.SetAudio(AudioName.Audio_Lose, AudioState.Play);
                         EffectManager.instance.PlayEffect(computer == 1
-                            ? EffectType.RedFireworks
-                            : EffectType.BlackFireworks);
+                            ? EffectType.BlackFireworks
+                            : EffectType.RedFireworks);
                         break;
                     case GAMESTATU.RESULT_DRAW:
                         break;

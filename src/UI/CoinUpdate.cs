@@ -15,6 +15,11 @@ namespace UI
             Client.ModGame.gameModeChange += SetCoinDisplay;
         }
 
+        void OnDestroy()
+        {
+            Client.ModGame.gameModeChange -= SetCoinDisplay;
+        }
+
         void OnEnable()
         {
             coinLabel.text = Client.ModPlayer.DisplayCoinNum.ToString();

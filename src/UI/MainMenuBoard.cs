@@ -173,13 +173,13 @@ namespace UI
         {
             mainGroup.gameObject.SetActive(true);
             mainGroup.alpha = 0;
-            mainGroup.DOFade(1, actionTime).OnComplete(() =>
+            mainGroup.DOFade(1, actionTime).SetAutoKill(true).OnComplete(() =>
             {
                 mainGroup.gameObject.SetActive(true);
                 shieldLayer.SetActive(false);
             });
 
-            singleGroup.DOFade(0, actionTime).OnComplete(() =>
+            singleGroup.DOFade(0, actionTime).SetAutoKill(true).OnComplete(() =>
             {
                 singleGroup.gameObject.SetActive(false);
             });
@@ -191,13 +191,13 @@ namespace UI
         /// </summary>
         public void ShowSingleMenu()
         {
-            mainGroup.DOFade(0, actionTime).OnComplete(() =>
+            mainGroup.DOFade(0, actionTime).SetAutoKill(true).OnComplete(() =>
             {
                 mainGroup.gameObject.SetActive(false);
             });
             singleGroup.gameObject.SetActive(true);
             singleGroup.alpha = 0;
-            singleGroup.DOFade(1, actionTime).OnComplete(() =>
+            singleGroup.DOFade(1, actionTime).SetAutoKill(true).OnComplete(() =>
             {
                 singleGroup.gameObject.SetActive(true);
                 shieldLayer.SetActive(true);

@@ -18,7 +18,7 @@ namespace UI
             Image image = gameObject.GetComponent<Image>();
             // The target is the image alpha at Awake, so the desired alpha must be set in the
             // prefab.
-            tweAlpha = image.DOFade(image.color.a, duration);
+            tweAlpha = image.DOFade(image.color.a, duration).SetAutoKill(false);
             tweAlpha.ChangeStartValue(0f);
         }
         void OnEnable()

@@ -116,6 +116,7 @@ namespace UI
             Hide();
             GameClient.Client.ModAds.HideBanner();
             DialogBlackBG.instance.Hide();
+            File.Delete(Application.persistentDataPath + "/" + imageName);
             Application.CaptureScreenshot(imageName);
             StartCoroutine(RecoveryUI());
         }
